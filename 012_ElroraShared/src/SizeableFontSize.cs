@@ -1,0 +1,16 @@
+namespace Elrora.Shared
+{
+    public enum SizeableFontSize
+    {
+        /// <summary>
+        /// Values follow declaration order, not size: Large is 0, Title is 4.
+        /// </summary>
+        Large,
+        Medium,
+        Normal,
+        Small,
+        Title
+    }
+
+
+}
