@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using NUnit.Framework;
+using NUnit.Framework.Api;
+using NUnit.Framework.Interfaces;
+using NUnit.Framework.Internal;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs every test in this assembly, prints each failure and a closing count, and exits
+    /// non-zero when a test failed or none ran.
+    /// </summary>
+    public static class Runner
+    {
+        private sealed class Listener : ITestListener
+        {
+            public void TestStarted(ITest test) { }
+            public void TestOutput(TestOutput output) { }
+            public void SendMessage(TestMessage message) { }
+
+            public void TestFinished(ITestResult result)
+            {
+                if (!result.HasChildren && result.ResultState.Status == TestStatus.Failed)
+                    Console.WriteLine("FAILED {0}\n  {1}\n{2}", result.FullName, result.Message, result.StackTrace);
+            }
+        }
+
+        public static int Main(string[] args)
+        {
+            var runner = new NUnitTestAssemblyRunner(new DefaultTestAssemblyBuilder());
+            runner.Load(typeof(Runner).Assembly, new Dictionary<string, object>());
+            ITestResult result = runner.Run(new Listener(), TestFilter.Empty);
+            Console.WriteLine("{0} passed, {1} failed, {2} skipped", result.PassCount, result.FailCount, result.SkipCount);
+            return result.FailCount > 0 || result.PassCount == 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// Creates a program's own class (often internal) from its exe and calls one method.
+        /// </summary>
+        public static object Call(string assembly, string type, string method, params object[] args)
+        {
+            Type t = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assembly)).GetType(type, true);
+            object target = Activator.CreateInstance(t, true);
+            return t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        /// <summary>A new empty folder under the temp path.</summary>
+        public static string TempFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "zvtests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+    }
+}
