@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using NUnit.Framework;
 using NUnit.Framework.Api;
@@ -23,8 +24,6 @@ namespace Tests
 
             public void TestFinished(ITestResult result)
             {
-                if (!result.HasChildren && result.ResultState.Status == TestStatus.Failed)
-                    Console.WriteLine("FAILED {0}\n  {1}\n{2}", result.FullName, result.Message, result.StackTrace);
             }
         }
 
@@ -33,8 +32,17 @@ namespace Tests
             var runner = new NUnitTestAssemblyRunner(new DefaultTestAssemblyBuilder());
             runner.Load(typeof(Runner).Assembly, new Dictionary<string, object>());
             ITestResult result = runner.Run(new Listener(), TestFilter.Empty);
+            Report(result);
             Console.WriteLine("{0} passed, {1} failed, {2} skipped", result.PassCount, result.FailCount, result.SkipCount);
             return result.FailCount > 0 || result.PassCount == 0 ? 1 : 0;
+        }
+
+        private static void Report(ITestResult result)
+        {
+            if (result.ResultState.Status == TestStatus.Failed && (!result.HasChildren || result.ResultState.Site != FailureSite.Child))
+                Console.WriteLine("FAILED {0}\n  {1}\n{2}", result.FullName, result.Message, result.StackTrace);
+            foreach (ITestResult child in result.Children)
+                Report(child);
         }
 
         /// <summary>
@@ -45,6 +53,16 @@ namespace Tests
             Type t = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assembly)).GetType(type, true);
             object target = Activator.CreateInstance(t, true);
             return t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        /// <summary>Compiles C# source into an assembly at path.</summary>
+        public static string Compile(string path, string source, params string[] references)
+        {
+            var options = new System.CodeDom.Compiler.CompilerParameters(references) { OutputAssembly = path, GenerateExecutable = false };
+            var results = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, source);
+            if (results.Errors.HasErrors)
+                throw new InvalidOperationException(string.Join("\n", results.Output.Cast<string>()));
+            return path;
         }
 
         /// <summary>A new empty folder under the temp path.</summary>

@@ -10,7 +10,8 @@ namespace Elrora.Shared
         /// </summary>
         Linear,
         Reflected,
-        Radial
+        Radial,
+        None
     }
 
 

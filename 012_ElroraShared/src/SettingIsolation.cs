@@ -6,6 +6,7 @@ namespace Elrora.Shared
     public enum SettingIsolation
     {
         Unknown = 0x00,
+        None = Unknown,
         BuiltIn = 0x01,
         Application = 0x02,
         User = 0x04,

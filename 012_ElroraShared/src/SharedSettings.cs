@@ -45,7 +45,7 @@ namespace Elrora.Shared
                 {
                     if (_logFolder == -1)
                     {
-                        _logFolder = SettingsManager.Application.GetBooleanAsInt("Shared\\@logFolder");
+                        _logFolder = SettingsManager.Application.GetBooleanAsInt("Shared\\@logFolder", null);
                     }
                     return _logFolder == 1;
                 }
@@ -65,7 +65,7 @@ namespace Elrora.Shared
                 {
                     if (_key == null)
                     {
-                        _key = (string)SettingsManager.Application.GetSetting("Shared\\@key");
+                        _key = (string)SettingsManager.Application.GetSetting("Shared\\@key", null);
                     }
                     return _key;
                 }

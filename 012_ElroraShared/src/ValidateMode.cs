@@ -10,7 +10,8 @@ namespace Elrora.Shared
         /// Standard is 0, so an unassigned mode means Standard.
         /// </summary>
         Standard,
-        LeaveOnly
+        LeaveOnly,
+        Auto
     }
 
 

@@ -10,6 +10,7 @@ namespace Elrora.Shared.Skinning
         /// Same members as EdgeScaling; Stretch is 0, so it is the default.
         /// </summary>
         Stretch,
-        Tile
+        Tile,
+        Normal = Stretch
     }
 }

@@ -103,8 +103,8 @@ namespace ZaltaVex.AppDom.v5 {
 
         public static Bitmap GetIconAt(CommonIconIndex index, int size) {
 
-            // noimage has no cell in the strip and never reaches the cache.
-            if (index == CommonIconIndex.noimage) return null;
+            // None has no cell in the strip and never reaches the cache.
+            if (index == CommonIconIndex.None) return null;
             if (size != 16 && size != 32) throw new ArgumentOutOfRangeException("size", size, "Must be 16 or 32");
 
             var icons = size == 16 ? _icons16 : _icons32;

@@ -1,0 +1,4 @@
+namespace Elrora.Shared
+{
+    public delegate void CollectionMapperEventHandler(object sender, CollectionMapperEventArgs e);
+}

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Elrora.Shared
+{
+    /// <summary>
+    /// A message box with its own buttons, an optional id for remembered choices, and exception
+    /// display. The static Show methods build one and show it modally.
+    /// </summary>
+    public class MessageBoxEx : Form
+    {
+        private readonly string _id;
+        private readonly Label _text;
+        private readonly FlowLayoutPanel _buttons;
+        private readonly MessageBoxExOptions _options;
+        private readonly IMessageBoxHelper _helper;
+        private MessageBoxDefaultButton _defaultButton;
+
+        /// <summary>When set, ShowException also hands the exception to ExceptionManager.</summary>
+        public static bool AutoProcessExceptions { get; set; }
+
+        public static string HistoryRegistryPath { get; set; }
+
+        public MessageBoxEx(string id, string text, string caption)
+            : this(id, text, caption, (MessageBoxButtons)(-1), MessageBoxIcon.None, MessageBoxDefaultButton.Button1, MessageBoxExOptions.None, null)
+        { }
+
+        public MessageBoxEx(string id, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+            : this(id, text, caption, buttons, icon, MessageBoxDefaultButton.Button1, MessageBoxExOptions.None, null)
+        { }
+
+        public MessageBoxEx(string id, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton, MessageBoxExOptions options, IMessageBoxHelper helper = null)
+        {
+            _id = id;
+            _options = options;
+            _helper = helper;
+            _defaultButton = defaultButton;
+            Text = caption ?? Application.ProductName;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            MinimizeBox = MaximizeBox = false;
+            ShowInTaskbar = false;
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            Padding = new Padding(12);
+
+            _text = new Label { Text = text, AutoSize = true, MaximumSize = new Size(480, 0), Dock = DockStyle.Top, Padding = new Padding(0, 0, 0, 12) };
+            _buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Bottom, WrapContents = false };
+            Controls.Add(_text);
+            Controls.Add(_buttons);
+            if ((int)buttons >= 0)
+                AddButtons(buttons);
+            if (icon == MessageBoxIcon.Error)
+                Tag = SystemIcons.Error;
+        }
+
+        public string Id
+        {
+            get { return _id; }
+        }
+
+        public string Message
+        {
+            get { return _text.Text; }
+            set { _text.Text = value; }
+        }
+
+        public MessageBoxExOptions Options
+        {
+            get { return _options; }
+        }
+
+        public Button AddButton(string text, DialogResult result)
+        {
+            Button button = new Button { Text = text, DialogResult = result, AutoSize = true };
+            _buttons.Controls.Add(button);
+            _buttons.Controls.SetChildIndex(button, 0);
+            if (result == DialogResult.Cancel || result == DialogResult.No && CancelButton == null)
+                CancelButton = button;
+            return button;
+        }
+
+        private void AddButtons(MessageBoxButtons buttons)
+        {
+            switch (buttons)
+            {
+                case MessageBoxButtons.OK: AddButton("OK", DialogResult.OK); break;
+                case MessageBoxButtons.OKCancel: AddButton("OK", DialogResult.OK); AddButton("Cancel", DialogResult.Cancel); break;
+                case MessageBoxButtons.YesNo: AddButton("&Yes", DialogResult.Yes); AddButton("&No", DialogResult.No); break;
+                case MessageBoxButtons.YesNoCancel: AddButton("&Yes", DialogResult.Yes); AddButton("&No", DialogResult.No); AddButton("Cancel", DialogResult.Cancel); break;
+                case MessageBoxButtons.RetryCancel: AddButton("&Retry", DialogResult.Retry); AddButton("Cancel", DialogResult.Cancel); break;
+                case MessageBoxButtons.AbortRetryIgnore: AddButton("&Abort", DialogResult.Abort); AddButton("&Retry", DialogResult.Retry); AddButton("&Ignore", DialogResult.Ignore); break;
+            }
+        }
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            int index = _buttons.Controls.Count - 1 - ((int)_defaultButton >> 8);
+            if (index >= 0 && index < _buttons.Controls.Count)
+            {
+                AcceptButton = (Button)_buttons.Controls[index];
+                _buttons.Controls[index].Focus();
+            }
+            if (_buttons.Controls.Count == 0)
+                AcceptButton = AddButton("OK", DialogResult.OK);
+        }
+
+        /// <summary>Shows the box modally and returns the button chosen.</summary>
+        public new DialogResult Show(IWin32Window owner)
+        {
+            return ShowDialog(owner);
+        }
+
+        public new DialogResult Show()
+        {
+            return ShowDialog();
+        }
+
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return Show(null, null, text, caption, buttons, icon);
+        }
+
+        public static DialogResult Show(IWin32Window owner, string text, string caption)
+        {
+            return Show(owner, null, text, caption, MessageBoxButtons.OK, MessageBoxIcon.None);
+        }
+
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return Show(owner, null, text, caption, buttons, icon);
+        }
+
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
+        {
+            return Show(owner, null, text, caption, buttons, icon, defaultButton);
+        }
+
+        public static DialogResult Show(string id, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1, MessageBoxExOptions options = MessageBoxExOptions.None, IMessageBoxHelper helper = null)
+        {
+            return Show(null, id, text, caption, buttons, icon, defaultButton, options, helper);
+        }
+
+        public static DialogResult Show(IWin32Window owner, string id, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon = MessageBoxIcon.None, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1, MessageBoxExOptions options = MessageBoxExOptions.None, IMessageBoxHelper helper = null)
+        {
+            using (MessageBoxEx box = new MessageBoxEx(id, text, caption, buttons, icon, defaultButton, options, helper))
+                return box.ShowDialog(owner);
+        }
+
+        public static DialogResult ShowException(Exception ex)
+        {
+            return ShowException(null, ex);
+        }
+
+        public static DialogResult ShowException(IWin32Window owner, Exception ex)
+        {
+            if (ex == null)
+                throw new ArgumentNullException("ex");
+            if (AutoProcessExceptions)
+                ExceptionManager.Process(ex, true);
+            return Show(owner, null, ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+    }
+}
