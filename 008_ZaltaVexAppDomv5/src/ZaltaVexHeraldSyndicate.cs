@@ -22,7 +22,7 @@ namespace ZaltaVex.AppDom.v5
 
         public Uri Server
         {
-            get { return new Uri("http://updates.example/herald"); }
+            get { return new Uri(Settings?.Server ?? "http://updates.example/herald"); }
         }
 
         public ZaltaVex.Herald.v5.Settings.Syndicate Settings { get; set; }

@@ -11,7 +11,10 @@ namespace Elrora.Shared
         Linear,
         Reflected,
         Radial,
-        None
+        None,
+        Glass,
+        LeftToRight,
+        VerticalGlassLight
     }
 
 

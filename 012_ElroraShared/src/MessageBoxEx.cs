@@ -157,11 +157,51 @@ namespace Elrora.Shared
 
         public static DialogResult ShowException(IWin32Window owner, Exception ex)
         {
+            return ShowException(ex, owner, MessageBoxExOptions.None);
+        }
+
+        /// <summary>With showDetails, the exception's full text follows its message.</summary>
+        public static DialogResult ShowException(Exception ex, bool showDetails)
+        {
+            return ShowException(null, ex, showDetails);
+        }
+
+        public static DialogResult ShowException(IWin32Window owner, Exception ex, bool showDetails)
+        {
+            return ShowException(ex, owner, showDetails ? MessageBoxExOptions.ExpandErrorText : MessageBoxExOptions.None);
+        }
+
+        /// <summary>
+        /// Shows the exception's message (with ExpandErrorText, its full text); unless NoReport,
+        /// AutoProcessExceptions also hands it to ExceptionManager.
+        /// </summary>
+        public static DialogResult ShowException(Exception ex, IWin32Window owner, MessageBoxExOptions options)
+        {
+            return ShowException(owner, null, ex, null, options);
+        }
+
+        /// <summary>
+        /// Shows message (or the exception's own) with the exception's message under it, or its
+        /// full text with ExpandErrorText; unless NoReport, AutoProcessExceptions also hands it to
+        /// ExceptionManager.
+        /// </summary>
+        public static DialogResult ShowException(IWin32Window owner, string message, Exception ex, string id, MessageBoxExOptions options = MessageBoxExOptions.None, MessageBoxButtons buttons = MessageBoxButtons.OK)
+        {
             if (ex == null)
                 throw new ArgumentNullException("ex");
-            if (AutoProcessExceptions)
+            if (AutoProcessExceptions && (options & MessageBoxExOptions.NoReport) == 0)
                 ExceptionManager.Process(ex, true);
-            return Show(owner, null, ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            string detail = (options & MessageBoxExOptions.ExpandErrorText) != 0 ? ex.ToString() : ex.Message;
+            string text = message == null || message == ex.Message ? detail : message + Environment.NewLine + Environment.NewLine + detail;
+            return Show(owner, id, text, "Error", buttons, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, options);
+        }
+    }
+
+    public static class MessageBoxExExtensions
+    {
+        public static DialogResult ShowException(this Exception ex, IWin32Window owner, MessageBoxExOptions options)
+        {
+            return MessageBoxEx.ShowException(ex, owner, options);
         }
     }
 }

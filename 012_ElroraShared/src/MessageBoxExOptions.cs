@@ -26,6 +26,8 @@ namespace Elrora.Shared
         /// </summary>
         SupportButtons = CopyButton | PrintButton | EmailButton,
         ScrollableMessage = 256,
+        ExpandErrorText = 512,
+        IsError = 1024,
         /// <summary>
         /// Default equals None, zero, so it sets no bit.
         /// </summary>

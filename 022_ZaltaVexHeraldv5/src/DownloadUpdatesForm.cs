@@ -325,7 +325,7 @@ namespace ZaltaVex.Herald.v5
 			Footer.Dock = DockStyle.Bottom;
 			Footer.GlassAlpha = 1f;
 			Footer.GradientAngle = 90f;
-			Footer.GradientStyle = GradientStyle.Glass;
+			Footer.GradientStyle = Elrora.Shared.GradientStyle.Glass;
 			Footer.Location = new Point(0, 151);
 			Footer.Name = "Footer";
 			Footer.Size = new Size(639, 39);

@@ -75,7 +75,7 @@ namespace ZaltaVex.Herald.v5
 					if (this.Syndicate.Settings.CheckAutomatically)
 					{
 						bool should;
-						if (this.Syndicate.Settings.Frequency == CheckFrequency.Weekly)
+						if (this.Syndicate.Settings.Frequency == UpdateFrequency.Weekly)
 							should = DateTime.UtcNow - compare > TimeSpan.FromDays(7d);
 						else
 							should = DateTime.UtcNow - compare > TimeSpan.FromDays(30d);

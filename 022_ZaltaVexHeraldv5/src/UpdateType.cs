@@ -6,6 +6,7 @@ namespace ZaltaVex.Herald.v5 {
     GeneralAvailability,
     NightlyFix,
     Beta,
-    Experimental
+    Experimental,
+    Full
   }
 }

@@ -137,27 +137,29 @@ namespace Elrora.App.v5
                         return;
                     }
                 }
-                else if (attr.Parameters > 0)
-                    items.AddRange(value.Split(','));
-                else
-                    items.Add(value);
-            }
-
-            if (attr.Parameters > 0)
-            {
-                int required = attr.RequiredParameters < 0 ? attr.Parameters : attr.RequiredParameters;
-                if (items.Count < required || items.Count > attr.Parameters)
+                if (attr.Parameters > 0)
                 {
-                    ReportError(string.Format("The argument '{0}' takes {1} to {2} values.", arg.Name, required, attr.Parameters));
-                    return;
+                    // Each occurrence gives Parameters values, the missing ones null.
+                    List<string> parts = value == null ? new List<string>() : new List<string>(value.Split(','));
+                    int required = attr.RequiredParameters < 0 ? attr.Parameters : attr.RequiredParameters;
+                    if (parts.Count < required || parts.Count > attr.Parameters)
+                    {
+                        ReportError(string.Format("The argument '{0}' takes {1} to {2} values.", arg.Name, required, attr.Parameters));
+                        return;
+                    }
+                    while (parts.Count < attr.Parameters)
+                        parts.Add(null);
+                    items.AddRange(parts);
                 }
+                else if (value != null)
+                    items.Add(value);
             }
 
             if (attr.ValidValues != null)
             {
                 string[] valid = attr.ValidValues.Split(',');
                 foreach (string item in items)
-                    if (!valid.Any(v => string.Equals(v.Trim(), item, StringComparison.OrdinalIgnoreCase)))
+                    if (item != null && !valid.Any(v => string.Equals(v.Trim(), item, StringComparison.OrdinalIgnoreCase)))
                     {
                         ReportError(string.Format("'{0}' is not a valid value for '{1}'.", item, arg.Name));
                         return;
@@ -166,7 +168,7 @@ namespace Elrora.App.v5
 
             if ((attr.Options & ArgumentOptions.EnsureExists) != 0)
                 foreach (string item in items)
-                    if (!File.Exists(item) && !Directory.Exists(item))
+                    if (item != null && !File.Exists(item) && !Directory.Exists(item))
                     {
                         ReportError(string.Format("The path '{0}' given for '{1}' does not exist.", item, arg.Name));
                         return;
