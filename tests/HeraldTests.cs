@@ -2,9 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Elrora.App.v5;
 using NUnit.Framework;
 using ZaltaVex.Herald.v5;
@@ -31,17 +28,7 @@ namespace Tests
                 "<ProductUpdate id='U1' version='5.1.0.0' releaseDate='2026-01-02T00:00:00Z'>" +
                 "<ProductDownload id='D1' fileName='setup.sh' address='files/setup.sh'/></ProductUpdate>" +
                 "</Product></Feed>");
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            _port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            string script = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "stubs", "herald_server.py");
-            _server = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" \"{1}\" {2}", script, Path.Combine(_feedFolder, "feed.xml"), _port)) { UseShellExecute = false });
-            for (int i = 0; i < 50; i++)
-            {
-                try { using (new TcpClient("127.0.0.1", _port)) break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
+            _server = Runner.StartServer("herald_server.py", out _port, Path.Combine(_feedFolder, "feed.xml"));
         }
 
         [TearDown]

@@ -65,6 +65,27 @@ namespace Tests
             return path;
         }
 
+        /// <summary>
+        /// Starts a stand-in server from stubs/ on a free loopback port, with its arguments before
+        /// the port, and waits until it listens.
+        /// </summary>
+        public static System.Diagnostics.Process StartServer(string script, out int port, params string[] args)
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "stubs", script);
+            string arguments = string.Join(" ", new[] { path }.Concat(args).Select(a => "\"" + a + "\"")) + " " + port;
+            var server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("python3", arguments) { UseShellExecute = false });
+            for (int i = 0; i < 50; i++)
+            {
+                try { using (new System.Net.Sockets.TcpClient("127.0.0.1", port)) break; }
+                catch (System.Net.Sockets.SocketException) { System.Threading.Thread.Sleep(100); }
+            }
+            return server;
+        }
+
         /// <summary>A new empty folder under the temp path.</summary>
         public static string TempFolder()
         {

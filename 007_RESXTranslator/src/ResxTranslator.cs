@@ -15,6 +15,11 @@ namespace RESX_Translator
     {
         private const string TranslateRootUri = "http://api.microsofttranslator.com/V2/Http.svc/Translate";
         /// <summary>
+        /// The translation service's address: the RESX_TRANSLATOR_SERVICE environment setting when
+        /// set, else TranslateRootUri.
+        /// </summary>
+        private static readonly string ServiceUri = Environment.GetEnvironmentVariable("RESX_TRANSLATOR_SERVICE") ?? TranslateRootUri;
+        /// <summary>
         /// Shared by the resource file and the service response. A DTD in either makes loading
         /// throw instead of being processed.
         /// </summary>
@@ -194,7 +199,7 @@ namespace RESX_Translator
             // Naive implementation, just going to use the REST API.
             // Format: http://api.microsofttranslator.com/V2/Http.svc/Translate?appId={appId}&contentType=text/html&from={from}&to={to}&text={text}
             string uri = string.Format("{0}?appId={1}&contentType=text/html&from={2}&to={3}&text={4}", 
-                TranslateRootUri, _appId, _fromLanguage, _targetLanguage, 
+                ServiceUri, _appId, _fromLanguage, _targetLanguage, 
                 Uri.EscapeDataString(value));
 
             XDocument xmlResult;
