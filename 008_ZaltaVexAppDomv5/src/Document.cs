@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ZaltaVex.AppDom.v5.Resources;
+using Elrora.Shared;
 
 namespace ZaltaVex.AppDom.v5
 {

@@ -8,7 +8,7 @@ using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinTabControl;
 using Elrora.Shared;
-using Elrora.Shared.PowerTip;
+using static Elrora.Shared.PowerTip;
 using Resources = ZaltaVex.AppDom.v5.Properties.Resources;
 
 

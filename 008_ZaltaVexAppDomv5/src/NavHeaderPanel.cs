@@ -97,7 +97,7 @@ namespace ZaltaVex.AppDom.v5 {
 			}
 		}
 
-		protected override void OnControlAdded(ControlEventArgs e) {
+		protected override void OnControlAdded(System.Windows.Forms.ControlEventArgs e) {
 			base.OnControlAdded(e);
 			
 			if(_buffer == null) return;  // This occurs while initializing this control

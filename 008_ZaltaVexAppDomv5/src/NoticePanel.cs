@@ -150,7 +150,7 @@ namespace ZaltaVex.AppDom.v5
             LayoutText();
         }
 
-        protected override void OnControlAdded(ControlEventArgs e)
+        protected override void OnControlAdded(System.Windows.Forms.ControlEventArgs e)
         {
             base.OnControlAdded(e);
             // Controls placed on the banner from outside are moved into the gradient panel so they

@@ -59,14 +59,14 @@ namespace ZaltaVex.AppDom.v5
 			}
 		}
 
-		protected override void OnControlAdded(ControlEventArgs e)
+		protected override void OnControlAdded(System.Windows.Forms.ControlEventArgs e)
 		{
 			base.OnControlAdded(e);
 			if(e.Control is TextBox)
 				e.Control.MouseWheel += _wheelHandler;
 		}
 
-		protected override void OnControlRemoved(ControlEventArgs e)
+		protected override void OnControlRemoved(System.Windows.Forms.ControlEventArgs e)
 		{
 			base.OnControlRemoved(e);
 			if(e.Control is TextBox)

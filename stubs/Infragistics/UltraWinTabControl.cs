@@ -21,6 +21,15 @@ namespace Infragistics.Win.UltraWinTabControl
         Office2007,
     }
 
+    public class ActiveTabChangedEventArgs : EventArgs
+    {
+        public ActiveTabChangedEventArgs(UltraTab tab, UltraTab previousTab) { Tab = tab; PreviousActiveTab = previousTab; }
+        public UltraTab Tab { get; }
+        public UltraTab PreviousActiveTab { get; }
+    }
+
+    public delegate void ActiveTabChangedEventHandler(object sender, ActiveTabChangedEventArgs e);
+
     /// <summary>The panel that holds one tab's controls.</summary>
     public class UltraTabPageControl : Panel
     {
@@ -87,6 +96,12 @@ namespace Infragistics.Win.UltraWinTabControl
         }
 
         public event EventHandler SelectedTabChanged;
+        public event ActiveTabChangedEventHandler ActiveTabChanged;
+
+        protected virtual void OnActiveTabChanged(ActiveTabChangedEventArgs e)
+        {
+            ActiveTabChanged?.Invoke(this, e);
+        }
 
         public UltraTabsCollection Tabs
         {
@@ -121,6 +136,7 @@ namespace Infragistics.Win.UltraWinTabControl
             {
                 if (value == _selectedTab)
                     return;
+                UltraTab previous = _selectedTab;
                 _selectedTab = value;
                 foreach (UltraTab tab in _tabs)
                     if (tab.TabPage != null)
@@ -136,6 +152,7 @@ namespace Infragistics.Win.UltraWinTabControl
                 }
                 if (SelectedTabChanged != null)
                     SelectedTabChanged(this, EventArgs.Empty);
+                OnActiveTabChanged(new ActiveTabChangedEventArgs(value, previous));
             }
         }
 

@@ -1,0 +1,310 @@
+// Stand-in for Infragistics.Win.UltraWinToolbars (not the vendor's code): a toolbars manager
+// whose tools are shown as Windows Forms ToolStrip items in its top dock area. Tools of the
+// same key share one SharedProps, as the manager's tool list defines them.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinToolbars
+{
+    public enum DockedPosition { Top, Bottom, Left, Right, Floating }
+    public enum FileMenuStyle { None, ApplicationMenu2010, ViewMenu }
+    public enum GrabHandleStyle { Default, None, Flat, Standard }
+    public enum LabelMenuDisplayStyle { SameAsToolDisplay, Header }
+    public enum ProgressBarToolStyle { Continuous, Segmented }
+    [Flags] public enum RuntimeCustomizationOptions { None = 0, All = -1 }
+    public enum ToolDisplayStyle { Default, ImageOnlyOnToolbars, TextOnly, TextOnlyAlways, ImageAndText, DefaultForToolType }
+    public enum ToolTipDisplayStyle { Standard, StandardBalloon, None }
+    public enum ToolbarStyle { Default, Office2003, Office2007, Office2010, VisualStudio2008 }
+
+    public class AppearancesHolder
+    {
+        public Appearance Appearance { get; set; } = new Appearance();
+    }
+
+    /// <summary>The properties that every instance of a tool key shares.</summary>
+    public class SharedProps
+    {
+        private bool _visible = true;
+        private bool _enabled = true;
+        internal event EventHandler Changed;
+
+        public string Caption { get; set; }
+        public string ToolTipText { get; set; }
+        public string ToolTipTitle { get; set; }
+        public string Category { get; set; }
+        public string DescriptionOnMenu { get; set; }
+        public Shortcut Shortcut { get; set; }
+        public bool Spring { get; set; }
+        public int Width { get; set; }
+        public int MinWidth { get; set; }
+        public ToolDisplayStyle DisplayStyle { get; set; }
+        public AppearancesHolder AppearancesSmall { get; } = new AppearancesHolder();
+        public AppearancesHolder AppearancesLarge { get; } = new AppearancesHolder();
+        public object Tag { get; set; }
+        public bool Visible { get { return _visible; } set { _visible = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        public bool Enabled { get { return _enabled; } set { _enabled = value; Changed?.Invoke(this, EventArgs.Empty); } }
+    }
+
+    public class InstanceProps
+    {
+        public bool IsFirstInGroup { get; set; }
+        public bool Visible { get; set; } = true;
+        public string Caption { get; set; }
+        public int Width { get; set; }
+        public ToolDisplayStyle DisplayStyle { get; set; }
+        public AppearancesHolder AppearancesSmall { get; } = new AppearancesHolder();
+    }
+
+    public abstract class ToolBase
+    {
+        private SharedProps _shared = new SharedProps();
+
+        protected ToolBase(string key) { Key = key; }
+
+        public string Key { get; }
+        public object Tag { get; set; }
+        public SharedProps SharedProps { get { return _shared; } }
+        public SharedProps SharedPropsInternal { get { return _shared; } }
+        public InstanceProps InstanceProps { get; } = new InstanceProps();
+        public UltraToolbarsManager ToolbarsManager { get; internal set; }
+        public bool EnabledResolved { get { return _shared.Enabled; } }
+        public bool VisibleResolved { get { return _shared.Visible && InstanceProps.Visible; } }
+        internal void Share(ToolBase definition) { _shared = definition._shared; }
+        internal abstract ToolStripItem CreateItem();
+    }
+
+    public class ButtonTool : ToolBase
+    {
+        public ButtonTool(string key) : base(key) { }
+        internal override ToolStripItem CreateItem() { return new ToolStripButton(); }
+    }
+
+    public class StateButtonTool : ButtonTool
+    {
+        public StateButtonTool(string key) : base(key) { }
+        public bool Checked { get; set; }
+        internal override ToolStripItem CreateItem() { return new ToolStripButton { CheckOnClick = true }; }
+    }
+
+    public class LabelTool : ToolBase
+    {
+        public LabelTool(string key) : base(key) { }
+        internal override ToolStripItem CreateItem() { return new ToolStripLabel(); }
+    }
+
+    public class TextBoxTool : ToolBase
+    {
+        private string _text = "";
+        public TextBoxTool(string key) : base(key) { }
+        internal ToolStripTextBox Box { get; private set; }
+        public string Text { get { return Box == null ? _text : Box.Text; } set { _text = value ?? ""; if (Box != null) Box.Text = _text; } }
+        internal override ToolStripItem CreateItem() { Box = new ToolStripTextBox { Text = _text }; return Box; }
+    }
+
+    public class ProgressBarTool : ToolBase
+    {
+        private int _value;
+        public ProgressBarTool(string key) : base(key) { }
+        internal ToolStripProgressBar Bar { get; private set; }
+        public ProgressBarToolStyle Style { get; set; }
+        public UIElementBorderStyle ProgressBorderStyle { get; set; }
+        public int MinValue { get; set; }
+        public int MaxValue { get; set; } = 100;
+        public int ProgressValue { get { return _value; } set { _value = value; if (Bar != null) Bar.Value = Math.Max(Bar.Minimum, Math.Min(Bar.Maximum, value)); } }
+        internal override ToolStripItem CreateItem() { Bar = new ToolStripProgressBar { Minimum = MinValue, Maximum = MaxValue }; return Bar; }
+    }
+
+    public class ToolsCollection : List<ToolBase>
+    {
+        private readonly UltraToolbarsManager _manager;
+        internal ToolsCollection(UltraToolbarsManager manager) { _manager = manager; }
+        public ToolBase this[string key] { get { return Find(t => t.Key == key); } }
+        public bool Exists(string key) { return this[key] != null; }
+        public new void AddRange(IEnumerable<ToolBase> tools) { foreach (ToolBase tool in tools) Add(tool); }
+        public new void Add(ToolBase tool)
+        {
+            if (_manager != null)
+            {
+                tool.ToolbarsManager = _manager;
+                _manager.Adopt(tool);
+            }
+            base.Add(tool);
+        }
+        public ToolBase AddTool(string key)
+        {
+            ToolBase definition = _manager?.Tools[key];
+            ToolBase tool = new ButtonTool(key);
+            if (definition != null) tool.Share(definition);
+            Add(tool);
+            return tool;
+        }
+    }
+
+    public class ToolbarSettings
+    {
+        public DefaultableBoolean AllowCustomize { get; set; }
+        public DefaultableBoolean AllowFloating { get; set; }
+        public DefaultableBoolean AllowHiding { get; set; }
+        public DefaultableBoolean AllowDockTop { get; set; }
+        public DefaultableBoolean AllowDockBottom { get; set; }
+        public DefaultableBoolean AllowDockLeft { get; set; }
+        public DefaultableBoolean AllowDockRight { get; set; }
+        public DefaultableBoolean FillEntireRow { get; set; }
+        public DefaultableBoolean ShowToolTips { get; set; }
+        public GrabHandleStyle GrabHandleStyle { get; set; }
+        public UIElementBorderStyle BorderStyleDocked { get; set; }
+        public Appearance DockedAppearance { get; set; } = new Appearance();
+        public Appearance ToolAppearance { get; set; } = new Appearance();
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
+        public Appearance PressedAppearance { get; set; } = new Appearance();
+        public ToolDisplayStyle ToolDisplayStyle { get; set; }
+        public int PaddingLeft { get; set; }
+        public int PaddingRight { get; set; }
+        public int PaddingTop { get; set; }
+        public int PaddingBottom { get; set; }
+    }
+
+    public class UltraToolbar
+    {
+        public UltraToolbar(string key) { Key = key; NonInheritedTools = new ToolsCollection(null); Tools = NonInheritedTools; }
+        public string Key { get; }
+        public string Text { get; set; }
+        public bool Visible { get; set; } = true;
+        public int DockedColumn { get; set; }
+        public int DockedRow { get; set; }
+        public DockedPosition DockedPosition { get; set; }
+        public ToolsCollection NonInheritedTools { get; }
+        public ToolsCollection Tools { get; }
+        public ToolbarSettings Settings { get; } = new ToolbarSettings();
+        public bool IsMainMenuBar { get; set; }
+        public bool ShowInToolbarList { get; set; } = true;
+    }
+
+    public class ToolbarsCollection : List<UltraToolbar>
+    {
+        public UltraToolbar this[string key] { get { return Find(t => t.Key == key); } }
+        public new void AddRange(IEnumerable<UltraToolbar> toolbars) { base.AddRange(toolbars); }
+    }
+
+    public class ToolClickEventArgs : EventArgs
+    {
+        public ToolClickEventArgs(ToolBase tool, object listToolItem) { Tool = tool; ListToolItem = listToolItem; }
+        public ToolBase Tool { get; }
+        public object ListToolItem { get; }
+    }
+
+    public delegate void ToolClickEventHandler(object sender, ToolClickEventArgs e);
+
+    public class UltraToolbarsManager : Component, ISupportInitialize
+    {
+        private readonly List<UltraToolbarsDockArea> _dockAreas = new List<UltraToolbarsDockArea>();
+
+        public UltraToolbarsManager() { Tools = new ToolsCollection(this); }
+        public UltraToolbarsManager(IContainer container) : this() { container?.Add(this); }
+
+        public ToolsCollection Tools { get; }
+        public ToolbarsCollection Toolbars { get; } = new ToolbarsCollection();
+        public ToolbarSettings ToolbarSettings { get; } = new ToolbarSettings();
+        public Control DockWithinContainer { get; set; }
+        public ContainerControl DockWithinContainerBaseType { get; set; }
+        public ToolbarStyle Style { get; set; }
+        public RuntimeCustomizationOptions RuntimeCustomizationOptions { get; set; }
+        public int ShowFullMenusDelay { get; set; }
+        public int DesignerFlags { get; set; }
+        public bool ShowQuickCustomizeButton { get; set; }
+        public bool ShowShortcutsInToolTips { get; set; }
+        public ToolTipDisplayStyle ToolTipDisplayStyle { get; set; }
+        public ImageList ImageListSmall { get; set; }
+        public ImageList ImageListLarge { get; set; }
+        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseFlatMode { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public AppearancesCollection Appearances { get; } = new AppearancesCollection();
+
+        public event ToolClickEventHandler ToolClick;
+        protected virtual void OnToolClick(ToolClickEventArgs e) { ToolClick?.Invoke(this, e); }
+
+        /// <summary>Raises ToolClick for the tool, as a click on it does.</summary>
+        public void PerformClick(ToolBase tool) { OnToolClick(new ToolClickEventArgs(tool, null)); }
+
+        internal void Adopt(ToolBase tool) { }
+
+        internal void Register(UltraToolbarsDockArea area) { if (!_dockAreas.Contains(area)) _dockAreas.Add(area); Refresh(); }
+
+        public void BeginInit() { }
+        public void EndInit() { Refresh(); }
+
+        /// <summary>Rebuilds the tool strips of the dock areas.</summary>
+        public void Refresh()
+        {
+            foreach (UltraToolbar toolbar in Toolbars)
+                foreach (ToolBase tool in toolbar.NonInheritedTools)
+                {
+                    tool.ToolbarsManager = this;
+                    ToolBase definition = Tools[tool.Key];
+                    if (definition != null && definition != tool) tool.Share(definition);
+                }
+            foreach (UltraToolbarsDockArea area in _dockAreas)
+                area.Rebuild(Toolbars.Where(t => t.DockedPosition == area.DockedPosition && t.Visible));
+        }
+
+        internal void Click(ToolBase tool) { OnToolClick(new ToolClickEventArgs(tool, null)); }
+    }
+
+    public class UltraToolbarsDockArea : Panel
+    {
+        private UltraToolbarsManager _manager;
+        private DockedPosition _position;
+
+        public UltraToolbarsDockArea() { AutoSize = true; }
+
+        public DockedPosition DockedPosition
+        {
+            get { return _position; }
+            set
+            {
+                _position = value;
+                Dock = value == DockedPosition.Top ? DockStyle.Top : value == DockedPosition.Bottom ? DockStyle.Bottom : value == DockedPosition.Left ? DockStyle.Left : DockStyle.Right;
+            }
+        }
+
+        public UltraToolbarsManager ToolbarsManager
+        {
+            get { return _manager; }
+            set { _manager = value; value?.Register(this); }
+        }
+
+        internal void Rebuild(IEnumerable<UltraToolbar> toolbars)
+        {
+            Controls.Clear();
+            foreach (UltraToolbar toolbar in toolbars.Reverse())
+            {
+                ToolStrip strip = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Text = toolbar.Text };
+                foreach (ToolBase tool in toolbar.NonInheritedTools)
+                {
+                    ToolBase current = tool;
+                    ToolStripItem item = tool.CreateItem();
+                    SharedProps props = tool.SharedProps;
+                    Action sync = () =>
+                    {
+                        item.Text = props.Caption ?? tool.Key;
+                        item.ToolTipText = props.ToolTipText;
+                        item.Visible = props.Visible && tool.InstanceProps.Visible;
+                        item.Enabled = props.Enabled;
+                        item.Image = props.AppearancesSmall.Appearance.Image as Image;
+                        if (props.DisplayStyle == ToolDisplayStyle.ImageOnlyOnToolbars && item.Image != null) item.DisplayStyle = ToolStripItemDisplayStyle.Image;
+                    };
+                    sync();
+                    props.Changed += (s, e) => sync();
+                    item.Click += (s, e) => _manager?.Click(current);
+                    strip.Items.Add(item);
+                }
+                Controls.Add(strip);
+            }
+        }
+    }
+}
