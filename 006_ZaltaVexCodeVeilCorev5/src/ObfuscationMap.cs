@@ -28,6 +28,21 @@ namespace ZaltaVex.CodeVeil.Core.v5
         TypeMask = Type | NestedType,
     }
 
+    /// <summary>How MethodObfuscationMapEntry.GetSignature writes a method.</summary>
+    [Flags]
+    public enum MethodSignatureStyle
+    {
+        None = 0,
+        /// <summary>Full names with the declaring type, nested types joined with '/'.</summary>
+        Cecil = 0x01,
+        /// <summary>The return type first, followed by a space.</summary>
+        ReturnType = 0x02,
+        /// <summary>The original names rather than the obfuscated ones.</summary>
+        OriginalNames = 0x04,
+        /// <summary>The parameters' names after their types.</summary>
+        ParameterNames = 0x08,
+    }
+
     /// <summary>
     /// One renamed item: its original name (Value) and the name it was given (ObfuscatedValue),
     /// within its parent type.
@@ -45,6 +60,8 @@ namespace ZaltaVex.CodeVeil.Core.v5
         }
 
         public string Value { get; set; }
+        /// <summary>The same as Value.</summary>
+        public string OriginalValue { get { return Value; } set { Value = value; } }
         /// <summary>The new name; null when the item kept its name.</summary>
         public string ObfuscatedValue { get; set; }
         public ObfuscationMapEntryTypes EntryType { get; internal set; }
@@ -193,6 +210,17 @@ namespace ZaltaVex.CodeVeil.Core.v5
                     sb.Append(' ').Append(obfuscated ? parameters[i].ShownObfuscatedValue : parameters[i].Value);
             }
             return sb.Append(')').ToString();
+        }
+
+        public string GetSignature(MethodSignatureStyle style)
+        {
+            bool original = (style & MethodSignatureStyle.OriginalNames) != 0;
+            string signature = GetSignature(true, !original, (style & MethodSignatureStyle.ParameterNames) != 0);
+            if ((style & MethodSignatureStyle.Cecil) != 0)
+                signature = signature.Replace('+', '/');
+            if ((style & MethodSignatureStyle.ReturnType) != 0 && ReturnType != null)
+                signature = ReturnType + " " + signature;
+            return signature;
         }
 
         internal override void WriteAttributes(XmlWriter writer)

@@ -61,10 +61,10 @@ namespace ZaltaVex.CodeVeil.VsTools
 			LoadRecentMaps();
 
 			// Reload previous map
-			if (Application != null && Application.Solution.Globals.get_VariableExists(GlobalLastMapKey))
+			if (Application != null && Application.Solution.Globals.VariableExists[GlobalLastMapKey])
 			{
 				// A stored value that is not a string yields null and is ignored.
-				string previousMap = Application.Solution.Globals.get_VariableValue(GlobalLastMapKey) as string;
+				string previousMap = Application.Solution.Globals[GlobalLastMapKey] as string;
 				if (previousMap != null)
 					SelectMap(previousMap);
 			}
@@ -205,14 +205,14 @@ namespace ZaltaVex.CodeVeil.VsTools
 			// The date filter is reset to the loaded map's full batch range on every load.
 			DateTime from = default(DateTime);
 			DateTime to = default(DateTime);
-			map.GetBatchDateRange(ref from, ref to);
+			map.GetBatchDateRange(out from, out to);
 			_dateFilter.FromDate = from; _dateFilter.ToDate = to; 
 
 			try
 			{
 				// Persisted in the solution so reopening the solution reloads this map.
 				Application.Solution.Globals[GlobalLastMapKey] = mapFile;
-				Application.Solution.Globals.set_VariablePersists(GlobalLastMapKey, true);
+				Application.Solution.Globals.VariablePersists[GlobalLastMapKey] = true;
 			}
 			catch (Exception ex)
 			{
@@ -229,7 +229,7 @@ namespace ZaltaVex.CodeVeil.VsTools
 		{
 			try
 			{
-				if (!Application.Solution.Globals.get_VariableExists(GlobalRecentMapsKey))
+				if (!Application.Solution.Globals.VariableExists[GlobalRecentMapsKey])
 					return;
 
 
@@ -269,7 +269,7 @@ namespace ZaltaVex.CodeVeil.VsTools
 			try
 			{
 				Application.Solution.Globals[GlobalRecentMapsKey] = String.Join("|", _recentMaps.ToArray());
-				Application.Solution.Globals.set_VariablePersists(GlobalRecentMapsKey, true);
+				Application.Solution.Globals.VariablePersists[GlobalRecentMapsKey] = true;
 			}
 			catch (Exception ex)
 			{
