@@ -9,6 +9,8 @@ using System.ComponentModel;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 
+using GradientStyle = Infragistics.Win.GradientStyle;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 namespace ZaltaVex.AppDom.v5
 {
     public class Grid : UltraGrid

@@ -7,6 +7,7 @@ using Infragistics.Win.UltraWinGrid;
 using Elrora.Shared;
 using System.Drawing.Drawing2D;
 
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 namespace ZaltaVex.AppDom.v5
 {
 	public static class Toolbox

@@ -10,7 +10,8 @@ namespace Elrora.Shared
         /// </summary>
         Low,
         Normal,
-        High
+        High,
+        Standard = Normal
     }
 
 

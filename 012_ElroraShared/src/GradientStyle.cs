@@ -14,7 +14,8 @@ namespace Elrora.Shared
         None,
         Glass,
         LeftToRight,
-        VerticalGlassLight
+        VerticalGlassLight,
+        Vertical
     }
 
 

@@ -72,6 +72,22 @@ namespace Elrora.Shared
             get { return _options; }
         }
 
+        /// <summary>Shows the image to the left of the text.</summary>
+        public void SetIcon(Image icon)
+        {
+            PictureBox picture = new PictureBox { Image = icon, SizeMode = PictureBoxSizeMode.AutoSize, Dock = DockStyle.Left, Padding = new Padding(0, 0, 12, 0) };
+            Controls.Add(picture);
+        }
+
+        /// <summary>Adds a control below the text, above the buttons.</summary>
+        public void AddCustomControl(Control control)
+        {
+            control.Dock = DockStyle.Top;
+            Controls.Add(control);
+            control.BringToFront();
+            _buttons.SendToBack();
+        }
+
         public Button AddButton(string text, DialogResult result)
         {
             Button button = new Button { Text = text, DialogResult = result, AutoSize = true };

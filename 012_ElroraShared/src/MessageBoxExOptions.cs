@@ -31,7 +31,9 @@ namespace Elrora.Shared
         /// <summary>
         /// Default equals None, zero, so it sets no bit.
         /// </summary>
-        Default = None
+        Default = None,
+        DoNotShowAgain = 2048,
+        Modeless = 4096
         
     }
 

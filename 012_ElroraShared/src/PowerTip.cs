@@ -36,6 +36,10 @@ namespace Elrora.Shared
             public string Hint { get; set; }
             public string Title { get; set; }
             public string HeaderText { get; set; }
+            public string Header { get { return HeaderText; } set { HeaderText = value; } }
+            public System.Drawing.Image Image { get; set; }
+            public int InitialDelay { get; set; }
+            public PowerTipStyle Style { get; set; }
             public string Body { get { return Tip; } set { Tip = value; } }
             public string Text { get { return Tip; } set { Tip = value; } }
             public override string ToString() { return string.IsNullOrEmpty(Hint) ? Tip : Tip + Environment.NewLine + Hint; }
@@ -134,6 +138,15 @@ namespace Elrora.Shared
             NoticeShown?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>Shows message (with title and footer when given) at the control.</summary>
+        public void ShowNotice(Control control, PowerTipAlignment alignment, string message, string title, string footer, Point location)
+        {
+            string text = message;
+            if (!string.IsNullOrEmpty(title)) text = title + Environment.NewLine + text;
+            if (!string.IsNullOrEmpty(footer)) text = text + Environment.NewLine + footer;
+            ShowNotice(control, text);
+        }
+
         public void CloseNotice()
         {
             if (_noticeControl == null)
@@ -144,6 +157,12 @@ namespace Elrora.Shared
         }
 
         /// <summary>Marks the control with the error (clearing it when null) and shows it as a notice.</summary>
+        public void ShowError(Control control, object error, ErrorProvider provider)
+        {
+            string text = error is Exception ex ? ex.Message : error as string;
+            ShowError(control, text, provider);
+        }
+
         public void ShowError(Control control, string error, ErrorProvider provider)
         {
             provider?.SetError(control, error ?? "");

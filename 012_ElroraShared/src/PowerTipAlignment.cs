@@ -28,7 +28,8 @@ namespace Elrora.Shared
         AboveFar = 0x0080,
 
         // Must be set apart
-        Absolute = 0x0400        
+        Absolute = 0x0400,
+        BottomLeftOverControl = 0x0800
     }
 
 

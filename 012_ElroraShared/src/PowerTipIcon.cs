@@ -48,7 +48,9 @@ namespace Elrora.Shared
         /// XpInfo is 14 and XpError is 15, so only appending keeps stored values stable.
         /// </summary>
         XpError,
-        XpExclamation
+        XpExclamation,
+        Caution,
+        Question
     }
 
 

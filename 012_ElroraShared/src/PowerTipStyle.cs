@@ -16,7 +16,11 @@ namespace Elrora.Shared
         /// <summary>
         /// Opaque background that is transparent where the PowerTip isn't
         /// </summary>
-        Office
+        Office,
+        Balloon,
+        DarkBlue,
+        RoundedCornerActualSize,
+        Simple
     }
 
 

@@ -12,7 +12,7 @@ using System.Threading;
 using System.Web;
 using System.Xml;
 
-public class SettingsManager {
+public partial class SettingsManager {
 
 	// Settings sources are search in ascending order
 	static public readonly SettingIsolation[] IsolationUserFirst = new SettingIsolation[]{

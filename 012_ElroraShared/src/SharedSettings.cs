@@ -45,7 +45,7 @@ namespace Elrora.Shared
                 {
                     if (_logFolder == -1)
                     {
-                        _logFolder = SettingsManager.Application.GetBooleanAsInt("Shared\\@logFolder", null);
+                        _logFolder = SettingsManager.Application.GetBooleanAsInt("Shared\\@logFolder");
                     }
                     return _logFolder == 1;
                 }
@@ -65,7 +65,7 @@ namespace Elrora.Shared
                 {
                     if (_key == null)
                     {
-                        _key = (string)SettingsManager.Application.GetSetting("Shared\\@key", null);
+                        _key = (string)SettingsManager.Application.GetSetting("Shared\\@key");
                     }
                     return _key;
                 }

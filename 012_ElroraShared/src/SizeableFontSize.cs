@@ -9,7 +9,15 @@ namespace Elrora.Shared
         Medium,
         Normal,
         Small,
-        Title
+        Title,
+        Automatic,
+        M,
+        Size08,
+        VeryLarge,
+        x5Pt,
+        Larger,
+        Control,
+        S10
     }
 
 

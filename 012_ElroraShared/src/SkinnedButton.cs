@@ -20,7 +20,7 @@ namespace Elrora.Shared
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public Skin Skin { get; set; }
+        public Skin Skin { get; set; } = new Skin { TextShadow = new DropShadow() };
 
         [DefaultValue(true)]
         public bool ShouldDrawFocus

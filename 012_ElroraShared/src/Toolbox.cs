@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 namespace Elrora.Shared
 {
@@ -27,6 +28,26 @@ namespace Elrora.Shared
                 if (throwOnError)
                     throw;
             }
+        }
+
+        /// <summary>
+        /// Splits a name at its capitals, underscores and digits into words: "MaxUseCount" gives
+        /// "Max Use Count", or "Max use count" without titleCase.
+        /// </summary>
+        public static string MakeFriendlyName(string name, bool titleCase)
+        {
+            if (string.IsNullOrEmpty(name))
+                return name;
+            var words = System.Text.RegularExpressions.Regex.Matches(name.Replace('_', ' '), "[A-Z]+(?![a-z])|[A-Z]?[a-z]+|[0-9]+")
+                .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).ToList();
+            for (int i = 0; i < words.Count; i++)
+            {
+                string w = words[i];
+                bool acronym = w.Length > 1 && w.ToUpperInvariant() == w;
+                if (!acronym)
+                    words[i] = (titleCase || i == 0) ? char.ToUpperInvariant(w[0]) + w.Substring(1) : w.ToLowerInvariant();
+            }
+            return string.Join(" ", words);
         }
 
         /// <summary>

@@ -27,8 +27,9 @@ namespace Elrora.Shared
         /// RemoveMask is 0x0F ^ 0x01 = 0x0E, every action except Adding.
         /// </summary>
         RemoveMask = All ^ Adding,
-        ChangeMask = Changing | IDataChange
-
+        ChangeMask = Changing | IDataChange,
+        None = NotSet,
+        ElementSelectedChanged = 0x10
     }
 
 

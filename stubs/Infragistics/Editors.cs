@@ -19,10 +19,14 @@ namespace Infragistics.Win.UltraWinEditors
         public bool Enabled { get; set; } = true;
         public Appearance Appearance { get; set; } = new Appearance();
         public UIElementButtonStyle ButtonStyle { get; set; }
+        public int Width { get; set; }
     }
 
     public class EditorButtonsCollection : List<EditorButton>
     {
+        public event EditorButtonEventHandler ItemAdding;
+        public new void Add(EditorButton button) { ItemAdding?.Invoke(this, new EditorButtonEventArgs(button, null)); base.Add(button); }
+        public EditorButton Add(string key) { EditorButton b = new EditorButton(key); Add(b); return b; }
         public EditorButton this[string key] { get { return Find(b => b.Key == key); } }
     }
 
@@ -43,7 +47,7 @@ namespace Infragistics.Win.UltraWinEditors
         public UIElementButtonStyle ButtonStyle { get; set; }
         public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
         public DefaultableBoolean UseAppStyling { get; set; }
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
         public EditorButtonsCollection ButtonsRight { get; } = new EditorButtonsCollection();
         public EditorButtonsCollection ButtonsLeft { get; } = new EditorButtonsCollection();
         public event EditorButtonEventHandler EditorButtonClick;
@@ -96,6 +100,9 @@ namespace Infragistics.Win.UltraWinEditors
         public object MaxValue { get { return _box.Maximum; } set { _box.Maximum = Convert.ToDecimal(value); } }
         public bool Nullable { get; set; }
         public string MaskInput { get; set; }
+        public ButtonDisplayStyle SpinButtonDisplayStyle { get; set; }
+        public char PromptChar { get; set; }
+        public Infragistics.Win.UltraWinMaskedEdit.MaskMode MaskDisplayMode { get; set; }
         public bool ReadOnly { get { return _box.ReadOnly; } set { _box.ReadOnly = value; } }
     }
 
@@ -116,36 +123,17 @@ namespace Infragistics.Win.UltraWinEditors
         public string MaskInput { get; set; }
         public DateTime MinDate { get { return _box.MinDate; } set { _box.MinDate = value; } }
         public DateTime MaxDate { get { return _box.MaxDate; } set { _box.MaxDate = value; } }
+        public InvalidTextBehavior InvalidTextBehavior { get; set; }
+        public AutoFillDate AutoFillDate { get; set; }
+        public AutoFillTime AutoFillTime { get; set; }
+        public char PromptChar { get; set; }
         public bool ReadOnly { get; set; }
     }
 
-    public class ValueListItem
-    {
-        public ValueListItem() { }
-        public ValueListItem(object dataValue, string displayText) { DataValue = dataValue; DisplayText = displayText; }
-        public object DataValue { get; set; }
-        public string DisplayText { get; set; }
-        public object Tag { get; set; }
-        public Appearance Appearance { get; set; } = new Appearance();
-        public override string ToString() { return DisplayText ?? (DataValue == null ? "" : DataValue.ToString()); }
-    }
-
-    public class ValueListItemsCollection : List<ValueListItem>
-    {
-        public ValueListItem Add(object dataValue, string displayText)
-        {
-            ValueListItem item = new ValueListItem(dataValue, displayText);
-            Add(item);
-            return item;
-        }
-
-        public ValueListItem Add(object dataValue)
-        {
-            return Add(dataValue, dataValue == null ? "" : dataValue.ToString());
-        }
-    }
-
     public enum DropDownStyle { Default, DropDown, DropDownList }
+    public enum InvalidTextBehavior { Default, RevertToDefault, DisplayErrorMessage, RetainValue }
+    public enum AutoFillDate { None, Now, MonthAndYear, Year }
+    public enum AutoFillTime { None, Now, BeginningOfHour, Midnight }
 
     public class UltraComboEditor : UltraEditorBase
     {
@@ -161,6 +149,7 @@ namespace Infragistics.Win.UltraWinEditors
         }
 
         public ValueListItemsCollection Items { get { return _items; } }
+        public bool DroppedDown { get { return _box.DroppedDown; } set { _box.DroppedDown = value; } }
         public override string Text { get { return _box.Text; } set { _box.Text = value; } }
         public event EventHandler SelectionChanged;
         protected virtual void OnSelectionChanged(EventArgs args) { SelectionChanged?.Invoke(this, args); }

@@ -26,10 +26,27 @@ namespace Infragistics.Win.UltraWinGrid
     public enum ViewStyleBand { Vertical, Horizontal, OutlookGroupBy }
     public enum ViewStyle { SingleBand, MultiBand }
 
-    public class ColumnHeader
+    public abstract class HeaderBase
+    {
+        public UltraGridColumn Column { get; protected set; }
+    }
+
+    public class HeaderUIElement : UIElement
+    {
+        public HeaderUIElement(UIElement parent, HeaderBase header) : base(parent) { Header = header; }
+        public HeaderBase Header { get; }
+        public override object GetContext(Type type)
+        {
+            if (type.IsInstanceOfType(Header)) return Header;
+            if (type == typeof(RowsCollection)) return Header.Column?.Band?.Layout?.Grid?.Rows;
+            return base.GetContext(type);
+        }
+    }
+
+    public class ColumnHeader : HeaderBase
     {
         internal ColumnHeader(UltraGridColumn column) { Column = column; }
-        public UltraGridColumn Column { get; }
+        public object Tag { get; set; }
         public string Caption { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
         public int VisiblePosition { get; set; }
@@ -67,6 +84,7 @@ namespace Infragistics.Win.UltraWinGrid
         public bool IsBound { get; set; }
         public int RowLayoutColumnInfoOriginX { get; set; }
         public void PerformAutoResize() { }
+        public bool LockedWidth { get; set; }
     }
 
     public class ColumnsCollection : List<UltraGridColumn>
@@ -76,6 +94,13 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridColumn this[string key] { get { return Find(c => c.Key == key); } }
         public bool Exists(string key) { return this[key] != null; }
         public UltraGridColumn Add(string key) { return Add(key, key); }
+        public UltraGridColumn Insert(int index, string key)
+        {
+            UltraGridColumn column = new UltraGridColumn(key) { Band = _band };
+            base.Insert(index, column);
+            for (int i = 0; i < Count; i++) this[i].Index = i;
+            return column;
+        }
         public UltraGridColumn Add(string key, string caption)
         {
             UltraGridColumn column = new UltraGridColumn(key);
@@ -90,6 +115,7 @@ namespace Infragistics.Win.UltraWinGrid
             base.Add(column);
         }
         public void AddRange(UltraGridColumn[] columns) { foreach (UltraGridColumn c in columns) Add(c); }
+        public void AddRange(object[] columns) { foreach (UltraGridColumn c in columns) Add(c); }
         public void ClearUnbound() { RemoveAll(c => !c.IsBound); }
     }
 
@@ -167,6 +193,12 @@ namespace Infragistics.Win.UltraWinGrid
         public DefaultableBoolean WrapHeaderText { get; set; }
         public DefaultableBoolean RowSizingAutoMaxLines { get; set; }
         public int MaxSelectedRows { get; set; }
+        public UIElementButtonStyle ButtonStyle { get; set; }
+        public HeaderStyle RowSelectorStyle { get; set; }
+        public int RowSelectorWidth { get; set; }
+        public Appearance DataErrorRowSelectorAppearance { get; set; } = new Appearance();
+        public void ResetBorderStyleRow() { BorderStyleRow = UIElementBorderStyle.Default; }
+        public void ResetBorderStyleCell() { BorderStyleCell = UIElementBorderStyle.Default; }
     }
 
     public class UltraGridLayout
@@ -198,8 +230,11 @@ namespace Infragistics.Win.UltraWinGrid
         public EmbeddableElementDisplayStyle EmbeddableElementDisplayStyle { get; set; }
         public UIElement UIElement { get; } = new UIElement();
         public UltraGrid Grid { get; internal set; }
-        public object BandsSerializer { get { return Bands; } }
+        public BandsCollection BandsSerializer { get { return Bands; } }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
         public void Load(System.IO.Stream stream) { }
+        /// <summary>Copies the layout settings of source, for the property categories given.</summary>
+        public void Load(UltraGridLayout source, PropertyCategories categories) { CopyFrom(source); }
         public void CopyFrom(UltraGridLayout source)
         {
             Override.CellClickAction = source.Override.CellClickAction;
@@ -209,6 +244,8 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     public enum ScrollStyle { Deferred, Immediate }
+    public enum UpdateMode { OnRowChange, OnCellChange, OnUpdate, OnValidation, OnRowChangeOrLostFocus, OnCellChangeOrLostFocus }
+    [Flags] public enum PropertyCategories { None = 0, Default = 1, StyleLibraryName = 2, All = -1 }
     public enum Scrollbars { Default, None, Horizontal, Vertical, Both, Automatic }
 
     public class UltraGridCell
@@ -249,6 +286,10 @@ namespace Infragistics.Win.UltraWinGrid
 
         public string Text { get { return Value == null ? "" : Value.ToString(); } }
         public void Activate() { Row.Grid.ActiveCell = this; }
+        public bool IgnoreRowColActivation { get; set; }
+        public object EditorComponent { get; set; }
+        public UIElement GetUIElement() { return new UIElement { Control = Row.Grid }; }
+        public void CancelUpdate() { IsInEditMode = false; }
         public void Refresh() { }
     }
 
@@ -429,6 +470,7 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class BeforeDisplayDataErrorTooltipEventArgs : CancelEventArgs
     {
+        public UltraGridColumn Column { get; set; }
         public UltraGridRow Row { get; set; }
         public UltraGridCell Cell { get; set; }
         public string TooltipText { get; set; }
@@ -483,7 +525,6 @@ namespace Infragistics.Win.UltraWinGrid
         public IUIElementCreationFilter CreationFilter { get; set; }
         public object DataMember { get; set; }
         public string Text2 { get; set; }
-        public bool UpdateMode { get; set; }
         public bool SyncWithCurrencyManager { get; set; }
         public Infragistics.Win.UltraWinGrid.DataBindings.DataBindingsForLayout DataBindingsForLayout { get; } = new DataBindings.DataBindingsForLayout();
 
@@ -568,6 +609,8 @@ namespace Infragistics.Win.UltraWinGrid
             return false;
         }
 
+        public bool PerformAction(UltraGridAction action, bool shift, bool control) { return PerformAction(action); }
+        public UpdateMode UpdateMode { get; set; }
         public void UpdateData() { PerformAction(UltraGridAction.CommitRow); }
         public void BeginUpdate() { }
         public void EndUpdate() { Rebind(); }

@@ -13,11 +13,14 @@ namespace Infragistics.Win.Misc
         public UIElementButtonStyle ButtonStyle { get; set; }
         public bool ShowFocusRect { get; set; }
         public bool ShowOutline { get; set; }
-        public bool UseHotTracking { get; set; }
-        public bool UseOsThemes { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public DefaultableBoolean UseHotTracking { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
+        public bool UseAppStyling { get; set; } = true;
         public Size ImageSize { get; set; }
         public bool WrapText { get; set; }
+        public bool AcceptsFocus { get { return GetStyle(ControlStyles.Selectable); } set { SetStyle(ControlStyles.Selectable, value); } }
+        /// <summary>Space around the content, as width and height.</summary>
+        public new Size Padding { get; set; }
     }
 
     /// <summary>A panel whose controls live in ClientArea.</summary>
@@ -28,8 +31,9 @@ namespace Infragistics.Win.Misc
             ClientArea = this;
         }
 
-        public Control ClientArea { get; }
+        public ScrollableControl ClientArea { get; }
         public Appearance Appearance { get; set; } = new Appearance();
         public UIElementBorderStyle BorderStyle2 { get; set; }
+        public Infragistics.Win.UltraWinScrollBar.ScrollBarLook ScrollBarLook { get; set; } = new Infragistics.Win.UltraWinScrollBar.ScrollBarLook();
     }
 }

@@ -175,8 +175,17 @@ namespace Infragistics.Win.UltraWinTree
     public delegate void AfterNodeSelectEventHandler(object sender, SelectEventArgs e);
     public delegate void BeforeNodeSelectEventHandler(object sender, BeforeSelectEventArgs e);
 
+    public class ColumnSettings
+    {
+        public HeaderStyle HeaderStyle { get; set; }
+        public UIElementBorderStyle BorderStyleColumnHeader { get; set; }
+        public Appearance ColumnHeaderAppearance { get; set; } = new Appearance();
+        public Appearance CellAppearance { get; set; } = new Appearance();
+    }
+
     public class UltraTree : UserControl, ISupportInitialize
     {
+        public ColumnSettings ColumnSettings { get; } = new ColumnSettings();
         private readonly TreeView _view = new TreeView { Dock = DockStyle.Fill, HideSelection = false };
 
         public UltraTree()

@@ -114,6 +114,8 @@ namespace Infragistics.Win.UltraWinToolbars
         public UIElementBorderStyle ProgressBorderStyle { get; set; }
         public int MinValue { get; set; }
         public int MaxValue { get; set; } = 100;
+        public int Maximum { get { return MaxValue; } set { MaxValue = value; if (Bar != null) Bar.Maximum = value; } }
+        public int Value { get { return ProgressValue; } set { ProgressValue = value; } }
         public int ProgressValue { get { return _value; } set { _value = value; if (Bar != null) Bar.Value = Math.Max(Bar.Minimum, Math.Min(Bar.Maximum, value)); } }
         internal override ToolStripItem CreateItem() { Bar = new ToolStripProgressBar { Minimum = MinValue, Maximum = MaxValue }; return Bar; }
     }

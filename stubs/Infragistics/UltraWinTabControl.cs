@@ -13,6 +13,7 @@ namespace Infragistics.Win.UltraWinTabControl
     {
         Default,
         Wizard,
+        Office2007Ribbon,
     }
 
     public enum ViewStyle
@@ -79,6 +80,19 @@ namespace Infragistics.Win.UltraWinTabControl
         {
             get { return Find(t => t.Key == key); }
         }
+
+        public UltraTab Add(string key)
+        {
+            return Add(key, key);
+        }
+
+        public UltraTab Add(string key, string text)
+        {
+            UltraTab tab = new UltraTab { Key = key, Text = text, TabPage = new UltraTabPageControl() };
+            _owner.Controls.Add(tab.TabPage);
+            Add(tab);
+            return tab;
+        }
     }
 
     public class UltraTabControl : Panel, ISupportInitialize
@@ -116,6 +130,21 @@ namespace Infragistics.Win.UltraWinTabControl
         }
 
         public ViewStyle ViewStyle { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance ActiveTabAppearance { get; set; } = new Appearance();
+        public Appearance ClientAreaAppearance { get; set; } = new Appearance();
+        public Appearance TabHeaderAreaAppearance { get; set; } = new Appearance();
+        public Appearance SelectedTabAppearance { get; set; } = new Appearance();
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
+        public int MinTabWidth { get; set; }
+        public UIElementButtonStyle ScrollButtonStyle { get; set; }
+        public DefaultableInteger SpaceBeforeTabs { get; set; }
+        public DefaultableInteger SpaceAfterTabs { get; set; }
+        public Size TabPadding { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
+        public DefaultableBoolean UseAppStyling { get; set; }
+        public void BeginUpdate() { SuspendLayout(); }
+        public void EndUpdate() { ResumeLayout(); }
 
         public UltraTabControlStyle Style
         {

@@ -1,6 +1,7 @@
 // Stand-in for the core of Infragistics.Win (not the vendor's code): appearances, enums and the
 // UI element types that the project's files name, as plain values.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -32,6 +33,7 @@ namespace Infragistics.Win
     /// <summary>Nullable integer with a default state.</summary>
     public struct DefaultableInteger
     {
+        public DefaultableInteger(int value) { Value = value; }
         public int Value;
         public static implicit operator DefaultableInteger(int value) { return new DefaultableInteger { Value = value }; }
     }
@@ -51,9 +53,14 @@ namespace Infragistics.Win
         public Color ForeColor { get; set; }
         public Color ForeColorDisabled { get; set; }
         public Color BorderColor { get; set; }
+        public Color BorderColor2 { get; set; }
+        public DefaultableBoolean Italic { get; set; }
+        public string TextHAlignAsString { get { return TextHAlign.ToString(); } set { TextHAlign = (HAlign)Enum.Parse(typeof(HAlign), value); } }
+        public string UnderlineAsString { get { return Underline.ToString(); } set { Underline = (DefaultableBoolean)Enum.Parse(typeof(DefaultableBoolean), value); } }
         public Color BorderColor3DBase { get; set; }
         public Alpha BorderAlpha { get; set; }
-        public object Image { get; set; }
+        private object _image;
+        public object Image { get { return _image; } set { _image = value; Changed(AppearancePropIds.Image); } }
         public HAlign ImageHAlign { get; set; }
         public VAlign ImageVAlign { get; set; }
         public Alpha ImageAlpha { get; set; }
@@ -85,17 +92,82 @@ namespace Infragistics.Win
         }
     }
 
-    /// <summary>A drawn part of a control.</summary>
-    public class UIElement
+    public class ValueListItem
     {
+        public ValueListItem() { }
+        public ValueListItem(object dataValue, string displayText) { DataValue = dataValue; DisplayText = displayText; }
+        public object DataValue { get; set; }
+        public string DisplayText { get; set; }
+        public object Tag { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public override string ToString() { return DisplayText ?? (DataValue == null ? "" : DataValue.ToString()); }
+    }
+
+    public class ValueListItemsCollection : List<ValueListItem>
+    {
+        public ValueListItem Add(object dataValue, string displayText)
+        {
+            ValueListItem item = new ValueListItem(dataValue, displayText);
+            Add(item);
+            return item;
+        }
+
+        public ValueListItem Add(object dataValue)
+        {
+            return Add(dataValue, dataValue == null ? "" : dataValue.ToString());
+        }
+    }
+
+    /// <summary>A list of values with display texts, for grid cells and combos.</summary>
+    public class ValueList
+    {
+        public ValueList() { }
+        public ValueList(int key) { Key = key.ToString(); }
+        public string Key { get; set; }
+        public ValueListItemsCollection ValueListItems { get; } = new ValueListItemsCollection();
+        public ValueListDisplayStyle DisplayStyle { get; set; }
+        public DefaultableBoolean SortStyle { get; set; }
+    }
+
+    public enum ValueListDisplayStyle { Default, DisplayText, DataValue, DisplayTextAndPicture }
+
+    /// <summary>A drawn part of a control.</summary>
+    public class UIElement : IDisposable
+    {
+        public UIElement() { }
+        public UIElement(UIElement parent) { Parent = parent; parent?.ChildElements.Add(this); }
+        public Control Control { get; set; }
+        public bool Enabled { get; set; } = true;
+        public void Dispose() { }
+        public UIElement GetDescendant(Type type) { foreach (UIElement c in ChildElements) { if (type.IsInstanceOfType(c)) return c; UIElement d = c.GetDescendant(type); if (d != null) return d; } return null; }
+        public UIElement ElementFromPoint(Point point) { foreach (UIElement c in ChildElements) if (c.Rect.Contains(point)) return c.ElementFromPoint(point) ?? c; return Rect.Contains(point) ? this : null; }
         public UIElement Parent { get; set; }
         public Rectangle Rect { get; set; }
+        public Rectangle ClipRect { get { return Rect; } }
         public UIElementsCollection ChildElements { get; } = new UIElementsCollection();
-        public object GetContext(Type type) { return null; }
+        public virtual object GetContext(Type type) { return Parent == null ? null : Parent.GetContext(type); }
+        public UIElement GetAncestor(Type type) { for (UIElement e = Parent; e != null; e = e.Parent) if (type.IsInstanceOfType(e)) return e; return null; }
         public T GetAncestor<T>() where T : UIElement { for (UIElement e = Parent; e != null; e = e.Parent) if (e is T t) return t; return null; }
     }
 
     public class UIElementsCollection : System.Collections.Generic.List<UIElement> { }
+
+    public class CheckBoxUIElement : UIElement
+    {
+        public CheckBoxUIElement(UIElement parent) : base(parent) { }
+        public CheckState CheckState { get; set; }
+        public Size CheckSize { get { return new Size(13, 13); } }
+        public event UIElementEventHandler ElementClick;
+        internal void OnClick() { ElementClick?.Invoke(this, new UIElementEventArgs { Element = this }); }
+    }
+
+    public class TextUIElement : UIElement
+    {
+        public TextUIElement(UIElement parent, string text) : base(parent) { Text = text; }
+        public string Text { get; set; }
+    }
+
+    public delegate void UIElementEventHandler(object sender, UIElementEventArgs e);
 
     public class UIElementEventArgs : EventArgs
     {
@@ -112,17 +184,15 @@ namespace Infragistics.Win
     public static class Office2010ColorTable
     {
         public static Office2010ColorScheme ColorScheme { get; set; }
-        public static readonly ColorTable Colors = new ColorTable();
+        public static readonly MicrosoftColorTable Colors = new MicrosoftColorTable();
     }
 
-    public static class MicrosoftColorTable
-    {
-        public static readonly ColorTable Colors = new ColorTable();
-    }
+    public enum AppearancePropIds { BackColor, ForeColor, Image, BorderColor, FontData }
 
     /// <summary>Named colours of a look, taken from the system colours.</summary>
-    public class ColorTable
+    public class MicrosoftColorTable
     {
+        public Color PopupMenuToolOpenForecolor { get { return SystemColors.ControlText; } }
         public Color ApplicationMenu2010BorderColor { get { return SystemColors.ControlDark; } }
         public Color ApplicationMenu2010ButtonPressedGradientDark { get { return SystemColors.ControlDark; } }
         public Color ApplicationMenu2010ButtonPressedGradientLight { get { return SystemColors.Highlight; } }

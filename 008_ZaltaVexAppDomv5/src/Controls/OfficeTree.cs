@@ -8,6 +8,7 @@ namespace ZaltaVex.AppDom.v5.Controls
 	using Infragistics.Win.UltraWinTree;
 	using Elrora.Shared;
 
+	using GradientStyle = Infragistics.Win.GradientStyle;
 	/// <summary>
 	/// Tree themed from the Office 2010 colours, with either a ribbon-style or a tab-style column
 	/// header.

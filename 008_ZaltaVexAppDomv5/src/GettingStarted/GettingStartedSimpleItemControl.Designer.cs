@@ -27,7 +27,7 @@ namespace ZaltaVex.AppDom.v5.GettingStarted
             Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
             Infragistics.Win.Appearance appearance3 = new Infragistics.Win.Appearance();
             this._descriptionLabel = new Elrora.Shared.SizedLabel();
-            this._titleLink = new ZaltaVex.AppDom.v5.GettingStarted.LinkButton();
+            this._titleLink = new ZaltaVex.AppDom.v5.LinkButton();
             this.SuspendLayout();
             // 
             // _descriptionLabel

@@ -13,7 +13,7 @@ using System.Xml.XPath;
 namespace Elrora.Shared.Skinning
 {
 	//===========================================================================
-    public sealed class Skin : IDisposable
+    public sealed partial class Skin : IDisposable
 	{
         private string _name;
         private readonly SkinStateDictionary _states;

@@ -2945,5 +2945,26 @@ namespace ZaltaVex.AppDom.v5
         /// outside should check it before treating it as a named icon.
         /// </summary>
         ZoomTwoPages = 2737,
+        // Icons the files name beyond the strip; they draw blank.
+        Add_7171 = 2738,
+        Back = 2739,
+        Cancel = 2740,
+        ChatBubble = 2741,
+        Cluster_416 = 2742,
+        DeployMeError_32 = 2743,
+        Document = 2744,
+        ExclamationMark = 2745,
+        Folder = 2746,
+        Gear_1400 = 2747,
+        Globe_280 = 2748,
+        HelpCircle = 2749,
+        MissingIcon = 2750,
+        OutputToExternal_54609 = 2751,
+        Page = 2752,
+        Repair_1244 = 2753,
+        Reset_2888 = 2754,
+        Stop = 2755,
+        TextPage = 2756,
+        UserGroup = 2757
     }
 }
