@@ -9,7 +9,7 @@ namespace ZaltaVex.AppDom.Wizards.v5
 
 	public enum FilePromptResult { Yes, YesToAll, No, NoToAll, Cancel, Nothing }
 	
-	public enum WizardStyle { Standard, Splash, Empty }
+	public enum WizardStyle { Standard, Splash, Empty, Wizard }
 	
     public enum CloseAction { Nothing, Prevent, Warn, WarnIfNotFinished }
 	

@@ -17,7 +17,8 @@ namespace Elrora.Shared
         x5Pt,
         Larger,
         Control,
-        S10
+        S10,
+        Huge
     }
 
 

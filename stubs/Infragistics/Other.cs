@@ -73,6 +73,8 @@ namespace Infragistics.Win.UltraWinProgressBar
         public new ProgressBarStyle Style { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance FillAppearance { get; set; } = new Appearance();
+        public DefaultableBoolean UseOsThemes { get; set; }
+        public void IncrementValue(int amount) { Value = Math.Max(Minimum, Math.Min(Maximum, Value + amount)); }
         public UIElementBorderStyle BorderStyle { get; set; }
         public string Text2 { get; set; }
         public int Minimum2 { get { return Minimum; } }
