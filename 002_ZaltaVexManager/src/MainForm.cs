@@ -591,7 +591,7 @@ namespace ZaltaVex.Manager
 		/// Setting IsMdiContainer in InitializeComponent adds the MdiClient, which is captured
 		/// here. UpdateColors checks for null in case it has not been added yet.
 		/// </summary>
-		protected override void OnControlAdded(ControlEventArgs e)
+		protected override void OnControlAdded(System.Windows.Forms.ControlEventArgs e)
 		{
 			base.OnControlAdded (e);
 

@@ -1951,7 +1951,7 @@ namespace ZaltaVex.Manager
         /// A request is marked handled only when a topic was shown, so later handlers still see
         /// unhandled requests.
         /// </summary>
-        void frm_HelpRequested(object sender, HelpEventArgs hlpevent)
+        void frm_HelpRequested(object sender, System.Windows.Forms.HelpEventArgs hlpevent)
         {
             if (hlpevent.Handled == false)
                 hlpevent.Handled = ShowHelpForCurrentTip();

@@ -37,6 +37,8 @@ namespace Infragistics.Win.UltraWinToolbars
         public string ToolTipTitle { get; set; }
         public string Category { get; set; }
         public string DescriptionOnMenu { get; set; }
+        public int Priority { get; set; }
+        public int MergeOrder { get; set; }
         public Shortcut Shortcut { get; set; }
         public bool Spring { get; set; }
         public int Width { get; set; }
@@ -57,7 +59,10 @@ namespace Infragistics.Win.UltraWinToolbars
         public int Width { get; set; }
         public ToolDisplayStyle DisplayStyle { get; set; }
         public AppearancesHolder AppearancesSmall { get; } = new AppearancesHolder();
+        public RibbonToolSize PreferredSizeOnRibbon { get; set; }
     }
+
+    public enum RibbonToolSize { Default, Normal, Large, ImageOnly }
 
     public abstract class ToolBase
     {
@@ -73,6 +78,10 @@ namespace Infragistics.Win.UltraWinToolbars
         public UltraToolbarsManager ToolbarsManager { get; internal set; }
         public bool EnabledResolved { get { return _shared.Enabled; } }
         public bool VisibleResolved { get { return _shared.Visible && InstanceProps.Visible; } }
+        public RibbonGroup OwningRibbonGroup { get; internal set; }
+        public bool OwnerIsRibbonGroup { get { return OwningRibbonGroup != null; } }
+        public int WidthResolved { get { return _shared.Width > 0 ? _shared.Width : 80; } }
+        public Rectangle Bounds { get; internal set; }
         internal void Share(ToolBase definition) { _shared = definition._shared; }
         internal abstract ToolStripItem CreateItem();
     }
@@ -120,6 +129,261 @@ namespace Infragistics.Win.UltraWinToolbars
         internal override ToolStripItem CreateItem() { Bar = new ToolStripProgressBar { Minimum = MinValue, Maximum = MaxValue }; return Bar; }
     }
 
+    public class PopupMenuTool : ToolBase
+    {
+        public PopupMenuTool(string key) : base(key) { Tools = new ToolsCollection(null); }
+        public ToolsCollection Tools { get; }
+        public DefaultableBoolean AllowTearaway { get; set; }
+        public DropDownArrowStyle DropDownArrowStyle { get; set; }
+        public PopupMenuSettings Settings { get; } = new PopupMenuSettings();
+        internal override ToolStripItem CreateItem()
+        {
+            ToolStripDropDownButton button = new ToolStripDropDownButton();
+            foreach (ToolBase tool in Tools)
+            {
+                ToolBase current = tool;
+                ToolStripItem item = new ToolStripMenuItem(tool.SharedProps.Caption ?? tool.Key);
+                item.Click += (s, e) => ToolbarsManager?.Click(current);
+                button.DropDownItems.Add(item);
+            }
+            return button;
+        }
+    }
+
+    public class PopupMenuSettings
+    {
+        public Appearance Appearance { get; set; } = new Appearance();
+        public DefaultableBoolean ShowSideStrip { get; set; }
+    }
+
+    public enum DropDownArrowStyle { Default, None, Standard, Segmented }
+
+    public class ListToolItem
+    {
+        public ListToolItem(string key, string text) { Key = key; Text = text; }
+        public string Key { get; set; }
+        public string Text { get; set; }
+        public object Tag { get; set; }
+        public bool Checked { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+    }
+
+    public class ListToolItemsCollection : List<ListToolItem>
+    {
+        public ListToolItem Add(string key, string text) { ListToolItem item = new ListToolItem(key, text); Add(item); return item; }
+    }
+
+    public class ListTool : ToolBase
+    {
+        public ListTool(string key) : base(key) { }
+        public ListToolItemsCollection ListToolItems { get; } = new ListToolItemsCollection();
+        public int SelectedItemIndex { get; set; } = -1;
+        public bool DisplayCheckmarks { get; set; }
+        internal override ToolStripItem CreateItem() { return new ToolStripLabel(); }
+    }
+
+    public class MdiWindowListTool : ToolBase
+    {
+        public MdiWindowListTool(string key) : base(key) { }
+        public MdiWindowListCommands DisplayArrangeIconsCommand { get; set; }
+        internal override ToolStripItem CreateItem() { return new ToolStripLabel(); }
+    }
+
+    public enum MdiWindowListCommands { Default, Hidden, Visible }
+
+    public class ControlContainerTool : ToolBase
+    {
+        public ControlContainerTool(string key) : base(key) { }
+        public Control Control { get; set; }
+        internal override ToolStripItem CreateItem() { return Control == null ? (ToolStripItem)new ToolStripLabel() : new ToolStripControlHost(Control); }
+    }
+
+    public class GalleryToolItem
+    {
+        public GalleryToolItem(string key) { Key = key; }
+        public GalleryToolItem(string key, string title, string description) : this(key) { Title = title; Description = description; }
+        public string Key { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public object Tag { get; set; }
+        public AppearancesHolder Settings { get; } = new AppearancesHolder();
+    }
+
+    public class GalleryToolItemsCollection : List<GalleryToolItem>
+    {
+        public GalleryToolItem this[string key] { get { return Find(i => i.Key == key); } }
+        public GalleryToolItem Add(string key) { GalleryToolItem item = new GalleryToolItem(key); Add(item); return item; }
+    }
+
+    public class GalleryToolItemEventArgs : EventArgs
+    {
+        public GalleryToolItemEventArgs(PopupGalleryTool tool, GalleryToolItem item) { Tool = tool; Item = item; }
+        public PopupGalleryTool Tool { get; }
+        public GalleryToolItem Item { get; }
+    }
+
+    public delegate void GalleryToolItemEventHandler(object sender, GalleryToolItemEventArgs e);
+
+    public class PopupGalleryTool : ToolBase
+    {
+        public PopupGalleryTool(string key) : base(key) { }
+        public GalleryToolItemsCollection Items { get; } = new GalleryToolItemsCollection();
+        public int MinDropDownColumns { get; set; }
+        public int MaxDropDownColumns { get; set; }
+        public int PreferredDropDownColumns { get; set; }
+        public Size ItemSizeInDropDown { get; set; } = new Size(64, 64);
+        public event GalleryToolItemEventHandler GalleryToolItemClick;
+        public void ResetMinDropDownColumns() { MinDropDownColumns = 0; }
+        internal void Click(GalleryToolItem item) { GalleryToolItemClick?.Invoke(this, new GalleryToolItemEventArgs(this, item)); }
+        internal override ToolStripItem CreateItem()
+        {
+            ToolStripDropDownButton button = new ToolStripDropDownButton();
+            foreach (GalleryToolItem item in Items)
+            {
+                GalleryToolItem current = item;
+                button.DropDownItems.Add(item.Title ?? item.Key, null, (s, e) => Click(current));
+            }
+            return button;
+        }
+    }
+
+    public class ToolEventArgs : EventArgs
+    {
+        public ToolEventArgs(ToolBase tool) { Tool = tool; }
+        public ToolBase Tool { get; }
+    }
+    public delegate void ToolEventHandler(object sender, ToolEventArgs e);
+
+    public class ToolDropdownEventArgs : EventArgs
+    {
+        public ToolDropdownEventArgs(ToolBase tool) { Tool = tool; }
+        public ToolBase Tool { get; }
+    }
+    public delegate void ToolDropdownEventHandler(object sender, ToolDropdownEventArgs e);
+
+    public class BeforeToolDropdownEventArgs : CancelEventArgs
+    {
+        public BeforeToolDropdownEventArgs(ToolBase tool) { Tool = tool; }
+        public ToolBase Tool { get; }
+    }
+    public delegate void BeforeToolDropdownEventHandler(object sender, BeforeToolDropdownEventArgs e);
+
+    public class ToolKeyEventArgs : KeyEventArgs
+    {
+        public ToolKeyEventArgs(ToolBase tool, Keys keyData) : base(keyData) { Tool = tool; }
+        public ToolBase Tool { get; }
+    }
+    public delegate void ToolKeyEventHandler(object sender, ToolKeyEventArgs e);
+
+    public class RibbonGroup
+    {
+        public RibbonGroup(string key) : this(key, key) { }
+        public RibbonGroup(string key, string caption) { Key = key; Caption = caption; Tools = new ToolsCollection(null); }
+        public string Key { get; }
+        public string Caption { get; set; }
+        public ToolsCollection Tools { get; }
+        public RibbonTab Tab { get; internal set; }
+        public bool Visible { get; set; } = true;
+        public object Tag { get; set; }
+        public RibbonGroupSettings Settings { get; } = new RibbonGroupSettings();
+    }
+
+    public class RibbonGroupSettings
+    {
+        public Appearance Appearance { get; set; } = new Appearance();
+        public DefaultableBoolean ShowCaption { get; set; }
+        public DefaultableBoolean CanCollapse { get; set; }
+    }
+
+    public class RibbonGroupCollection : List<RibbonGroup>
+    {
+        private readonly RibbonTab _tab;
+        internal RibbonGroupCollection(RibbonTab tab) { _tab = tab; }
+        public RibbonGroup this[string key] { get { return Find(g => g.Key == key); } }
+        public bool Exists(string key) { return this[key] != null; }
+        public new void Add(RibbonGroup group) { group.Tab = _tab; base.Add(group); }
+        public RibbonGroup Add(string key, string caption) { RibbonGroup group = new RibbonGroup(key, caption); Add(group); return group; }
+        public new void Insert(int index, RibbonGroup group) { group.Tab = _tab; base.Insert(index, group); }
+    }
+
+    public class RibbonTab
+    {
+        public RibbonTab(string key) : this(key, key) { }
+        public RibbonTab(string key, string caption) { Key = key; Caption = caption; Groups = new RibbonGroupCollection(this); }
+        public string Key { get; }
+        public string Caption { get; set; }
+        public RibbonGroupCollection Groups { get; }
+        public bool Visible { get; set; } = true;
+        public object Tag { get; set; }
+        public ContextualTabGroup ContextualTabGroup { get; set; }
+        public Ribbon Ribbon { get; internal set; }
+    }
+
+    public class RibbonTabCollection : List<RibbonTab>
+    {
+        private readonly Ribbon _ribbon;
+        internal RibbonTabCollection(Ribbon ribbon) { _ribbon = ribbon; }
+        public RibbonTab this[string key] { get { return Find(t => t.Key == key); } }
+        public bool Exists(string key) { return this[key] != null; }
+        public new void Add(RibbonTab tab) { tab.Ribbon = _ribbon; base.Add(tab); }
+        public RibbonTab Add(string key, string caption) { RibbonTab tab = new RibbonTab(key, caption); Add(tab); return tab; }
+        public new void Insert(int index, RibbonTab tab) { tab.Ribbon = _ribbon; base.Insert(index, tab); }
+    }
+
+    public class ContextualTabGroup
+    {
+        public ContextualTabGroup(string key) : this(key, key) { }
+        public ContextualTabGroup(string key, string caption) { Key = key; Caption = caption; }
+        public string Key { get; }
+        public string Caption { get; set; }
+        public bool Visible { get; set; }
+        public Color BaseColor { get; set; }
+        public RibbonTabCollection Tabs { get; } = new RibbonTabCollection(null);
+    }
+
+    public class ContextualTabGroupCollection : List<ContextualTabGroup>
+    {
+        public ContextualTabGroup this[string key] { get { return Find(g => g.Key == key); } }
+        public bool Exists(string key) { return this[key] != null; }
+        public ContextualTabGroup Add(string key, string caption) { ContextualTabGroup g = new ContextualTabGroup(key, caption); Add(g); return g; }
+    }
+
+    public class ApplicationMenu
+    {
+        public ToolsCollection ToolAreaLeft { get; } = new ToolsCollection(null);
+        public ToolsCollection ToolAreaRight { get; } = new ToolsCollection(null);
+        public ToolsCollection FooterToolbar { get; } = new ToolsCollection(null);
+    }
+
+    public class ApplicationMenu2010
+    {
+        public ToolsCollection NavigationMenu { get; } = new ToolsCollection(null);
+        public Appearance Appearance { get; set; } = new Appearance();
+    }
+
+    public class QuickAccessToolbar
+    {
+        public ToolsCollection Tools { get; } = new ToolsCollection(null);
+        public bool Visible { get; set; }
+    }
+
+    public class Ribbon
+    {
+        public Ribbon() { Tabs = new RibbonTabCollection(this); }
+        public bool Visible { get; set; }
+        public RibbonTabCollection Tabs { get; }
+        public RibbonTab SelectedTab { get; set; }
+        public ContextualTabGroupCollection ContextualTabGroups { get; } = new ContextualTabGroupCollection();
+        public RibbonGroupSettings GroupSettings { get; } = new RibbonGroupSettings();
+        public bool IsMinimized { get; set; }
+        public ToolsCollection TabItemToolbar { get; } = new ToolsCollection(null);
+        public QuickAccessToolbar QuickAccessToolbar { get; } = new QuickAccessToolbar();
+        public FileMenuStyle FileMenuStyle { get; set; }
+        public ApplicationMenu ApplicationMenu { get; } = new ApplicationMenu();
+        public ApplicationMenu2010 ApplicationMenu2010 { get; } = new ApplicationMenu2010();
+        public string Caption { get; set; }
+    }
+
     public class ToolsCollection : List<ToolBase>
     {
         private readonly UltraToolbarsManager _manager;
@@ -136,6 +400,15 @@ namespace Infragistics.Win.UltraWinToolbars
             }
             base.Add(tool);
         }
+        public ToolBase InsertTool(int index, string key)
+        {
+            ToolBase definition = _manager?.Tools[key];
+            ToolBase tool = new ButtonTool(key);
+            if (definition != null) tool.Share(definition);
+            Insert(index, tool);
+            return tool;
+        }
+
         public ToolBase AddTool(string key)
         {
             ToolBase definition = _manager?.Tools[key];
@@ -226,8 +499,28 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool UseFlatMode { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
         public AppearancesCollection Appearances { get; } = new AppearancesCollection();
+        public Ribbon Ribbon { get; } = new Ribbon();
+        public bool ShowToolTips { get; set; } = true;
+        public void BeginUpdate() { }
+        public void EndUpdate() { Refresh(); }
 
         public event ToolClickEventHandler ToolClick;
+        public event BeforeToolDropdownEventHandler BeforeToolDropdown;
+        public event ToolDropdownEventHandler AfterToolCloseup;
+        public event ToolKeyEventHandler ToolKeyDown;
+        public event UIElementEventHandler MouseEnterElement;
+        public event UIElementEventHandler MouseLeaveElement;
+
+        /// <summary>Raises the drop-down events around opening a tool's list.</summary>
+        internal void Dropdown(ToolBase tool)
+        {
+            var before = new BeforeToolDropdownEventArgs(tool);
+            BeforeToolDropdown?.Invoke(this, before);
+            if (!before.Cancel)
+                AfterToolCloseup?.Invoke(this, new ToolDropdownEventArgs(tool));
+        }
+
+        internal void KeyDown(ToolBase tool, Keys keys) { ToolKeyDown?.Invoke(this, new ToolKeyEventArgs(tool, keys)); }
         protected virtual void OnToolClick(ToolClickEventArgs e) { ToolClick?.Invoke(this, e); }
 
         /// <summary>Raises ToolClick for the tool, as a click on it does.</summary>
