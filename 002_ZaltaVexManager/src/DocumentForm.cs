@@ -9,6 +9,8 @@ using ZaltaVex.AppDom.v5;
 
 using Elrora.Shared;
 
+
+using Toolbox = ZaltaVex.AppDom.v5.Toolbox;
 namespace ZaltaVex.Manager
 {
 	[ComVisible(false)]

@@ -13,6 +13,8 @@ using Infragistics.Win.UltraWinToolbars;
 
 using ZaltaVex.AppDom.v5;
 
+
+using Toolbox = ZaltaVex.AppDom.v5.Toolbox;
 namespace ZaltaVex.Manager
 {
 	public class MainForm : System.Windows.Forms.Form

@@ -6,6 +6,9 @@ using Elrora.Shared;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 
+using Toolbox = ZaltaVex.AppDom.v5.Toolbox;
+
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 namespace ZaltaVex.Manager
 {
     /// <summary>

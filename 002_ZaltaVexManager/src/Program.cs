@@ -16,6 +16,7 @@ using Elrora.Shared;
 using Elrora.App.v5;
 using ZaltaVex.AppDom.v5;
 
+using Toolbox = ZaltaVex.AppDom.v5.Toolbox;
 namespace ZaltaVex.Manager
 {
     public class Program: ApplicationInstance

@@ -10,7 +10,7 @@ using System.Drawing.Drawing2D;
 using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 namespace ZaltaVex.AppDom.v5
 {
-	public static class Toolbox
+	public static partial class Toolbox
 	{
 		/// <summary>
 		/// Premultiplied ARGB bitmaps draw faster with GDI+; both are loaded once and shared.

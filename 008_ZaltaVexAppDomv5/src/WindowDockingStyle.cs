@@ -3,5 +3,5 @@ namespace ZaltaVex.AppDom.v5
     /// <summary>
     /// Docking positions for a window, including the document area.
     /// </summary>
-    public enum WindowDockingStyle { None, Left, Right, Top, Bottom, Document }
+    public enum WindowDockingStyle { None, Left, Right, Top, Bottom, Document, Floating }
 }

@@ -23,6 +23,50 @@ namespace Elrora.Shared
 
         public static string HistoryRegistryPath { get; set; }
 
+        /// <summary>The colours of the button area: its background, gradient end and top line.</summary>
+        public static Color ButtonsBackColor { get; set; } = SystemColors.Control;
+        public static Color ButtonsBackColorGradient { get; set; } = SystemColors.Control;
+        public static Color ButtonsBackColorSeparator { get; set; } = SystemColors.ControlDark;
+
+        private static readonly Dictionary<string, DialogResult> _history = new Dictionary<string, DialogResult>();
+
+        /// <summary>Forgets the remembered answer of the box with that id.</summary>
+        public static void ClearHistoricChoice(string id)
+        {
+            if (id != null)
+                _history.Remove(id);
+        }
+
+        /// <summary>Forgets every remembered answer.</summary>
+        public static void ClearHistory()
+        {
+            _history.Clear();
+        }
+
+        /// <summary>Plays the sound of the event.</summary>
+        public static void Beep(SoundEvent sound)
+        {
+            if (sound == SoundEvent.SystemHand) System.Media.SystemSounds.Hand.Play();
+            else if (sound == SoundEvent.SystemQuestion) System.Media.SystemSounds.Question.Play();
+            else if (sound == SoundEvent.SystemAsterisk) System.Media.SystemSounds.Asterisk.Play();
+            else if (sound != SoundEvent.NoSound && sound != SoundEvent.NotSet) System.Media.SystemSounds.Exclamation.Play();
+        }
+
+        /// <summary>
+        /// Shows the box modally; for a box with an id whose answer was remembered, returns that
+        /// answer without showing it.
+        /// </summary>
+        public DialogResult ShowDialogEx(IWin32Window owner)
+        {
+            DialogResult result;
+            if (_id != null && (_options & MessageBoxExOptions.DontUseHistory) == 0 && _history.TryGetValue(_id, out result))
+                return result;
+            result = ShowDialog(owner);
+            if (_id != null && (_options & (MessageBoxExOptions.AllowRememberChoice | MessageBoxExOptions.AllowDontShowAgain)) != 0)
+                _history[_id] = result;
+            return result;
+        }
+
         public MessageBoxEx(string id, string text, string caption)
             : this(id, text, caption, (MessageBoxButtons)(-1), MessageBoxIcon.None, MessageBoxDefaultButton.Button1, MessageBoxExOptions.None, null)
         { }
@@ -47,7 +91,7 @@ namespace Elrora.Shared
             Padding = new Padding(12);
 
             _text = new Label { Text = text, AutoSize = true, MaximumSize = new Size(480, 0), Dock = DockStyle.Top, Padding = new Padding(0, 0, 0, 12) };
-            _buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Bottom, WrapContents = false };
+            _buttons = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Dock = DockStyle.Bottom, WrapContents = false, BackColor = ButtonsBackColor };
             Controls.Add(_text);
             Controls.Add(_buttons);
             if ((int)buttons >= 0)
@@ -163,7 +207,7 @@ namespace Elrora.Shared
         public static DialogResult Show(IWin32Window owner, string id, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon = MessageBoxIcon.None, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1, MessageBoxExOptions options = MessageBoxExOptions.None, IMessageBoxHelper helper = null)
         {
             using (MessageBoxEx box = new MessageBoxEx(id, text, caption, buttons, icon, defaultButton, options, helper))
-                return box.ShowDialog(owner);
+                return box.ShowDialogEx(owner);
         }
 
         public static DialogResult ShowException(Exception ex)

@@ -33,7 +33,8 @@ namespace Elrora.Shared
         /// </summary>
         Default = None,
         DoNotShowAgain = 2048,
-        Modeless = 4096
+        Modeless = 4096,
+        AllowDontShowAgain = 8192
         
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Elrora.Shared
@@ -118,6 +119,21 @@ namespace Elrora.Shared
             if (info == null)
                 return;
             _toolTip.Show(info.ToString(), control, 0, control.Height);
+            IsTipVisible = true;
+        }
+
+        /// <summary>
+        /// Shows a tip with its title, footer, hint and image at the location (over control, or
+        /// the screen when control is null).
+        /// </summary>
+        public void ShowTip(Control control, PowerTipAlignment alignment, string text, string title, string footer, string hint, Image image, Point location, bool reshow)
+        {
+            string tip = string.Join(Environment.NewLine, new[] { title, text, hint, footer }.Where(s => !string.IsNullOrEmpty(s)));
+            Control target = control ?? InterceptContainer;
+            if (target == null || !target.IsHandleCreated)
+                return;
+            Point at = control == null ? target.PointToClient(location) : location;
+            _toolTip.Show(tip, target, at);
             IsTipVisible = true;
         }
 

@@ -29,7 +29,9 @@ namespace Elrora.Shared
 
         // Must be set apart
         Absolute = 0x0400,
-        BottomLeftOverControl = 0x0800
+        BottomLeftOverControl = 0x0800,
+        BelowLeft = 0x1000,
+        TopLeft = 0x2000
     }
 
 

@@ -50,7 +50,9 @@ namespace Elrora.Shared
         XpError,
         XpExclamation,
         Caution,
-        Question
+        Question,
+        WarningInfo,
+        Information
     }
 
 

@@ -20,7 +20,8 @@ namespace Elrora.Shared
         Balloon,
         DarkBlue,
         RoundedCornerActualSize,
-        Simple
+        Simple,
+        Gradient
     }
 
 

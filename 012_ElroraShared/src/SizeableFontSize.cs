@@ -18,7 +18,8 @@ namespace Elrora.Shared
         Larger,
         Control,
         S10,
-        Huge
+        Huge,
+        Diag
     }
 
 

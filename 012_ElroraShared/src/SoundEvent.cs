@@ -44,7 +44,8 @@ namespace Elrora.Shared
         /// <summary>
         /// Specifies to play the SystemDefault sound.
         /// </summary>
-        SystemDefault = 256
+        SystemDefault = 256,
+        Warning = SystemExclamation
     }
 
 

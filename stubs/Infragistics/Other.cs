@@ -41,6 +41,8 @@ namespace Infragistics.Win.UltraWinStatusBar
 
     public class ProgressBarInfo
     {
+        public Infragistics.Win.UltraWinProgressBar.ProgressBarStyle Style { get; set; }
+        public Appearance FillAppearance { get; set; } = new Appearance();
         public int Value { get; set; }
         public int Minimum { get; set; }
         public int Maximum { get; set; } = 100;
@@ -60,6 +62,7 @@ namespace Infragistics.Win.UltraWinStatusBar
         public Appearance PanelAppearance { get; set; } = new Appearance();
         public UIElementBorderStyle BorderStyle2 { get; set; }
         public UIElementBorderStyle BorderStylePanel { get; set; }
+        public new UIElementBorderStyle BorderStyle { get; set; }
         public bool UseAppStyling { get; set; }
     }
 }
@@ -218,6 +221,7 @@ namespace Infragistics.Win.UltraWinTree
         public ImageList ImageList { get { return _view.ImageList; } set { _view.ImageList = value; } }
         public DefaultableBoolean UseOsThemes { get; set; }
         public DefaultableBoolean UseAppStyling { get; set; }
+        public string SettingsKey { get; set; }
 
         public UltraTreeNode ActiveNode
         {

@@ -23,6 +23,9 @@ namespace Infragistics.Win.UltraWinToolbars
     public class AppearancesHolder
     {
         public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance AppearanceOnMenu { get; set; } = new Appearance();
+        public Appearance AppearanceOnToolbar { get; set; } = new Appearance();
+        public Appearance AppearanceOnRibbonGroup { get; set; } = new Appearance();
     }
 
     /// <summary>The properties that every instance of a tool key shares.</summary>
@@ -38,6 +41,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public string Category { get; set; }
         public string DescriptionOnMenu { get; set; }
         public int Priority { get; set; }
+        public bool ShowInCustomizer { get; set; } = true;
         public int MergeOrder { get; set; }
         public Shortcut Shortcut { get; set; }
         public bool Spring { get; set; }
@@ -96,8 +100,14 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         public StateButtonTool(string key) : base(key) { }
         public bool Checked { get; set; }
+        public StateButtonMenuDisplayStyle MenuDisplayStyle { get; set; }
         internal override ToolStripItem CreateItem() { return new ToolStripButton { CheckOnClick = true }; }
     }
+
+    public enum StateButtonMenuDisplayStyle { DisplayCheckmark, DisplayToolImage }
+    public enum ItemStyle { Button, RadioButton, StateButton }
+    public enum ShowGalleryItemText { Always, Never, InPreviewOnly, InDropDownOnly }
+    public enum RibbonGroupLayoutAlignment { Near, Center }
 
     public class LabelTool : ToolBase
     {
@@ -110,8 +120,12 @@ namespace Infragistics.Win.UltraWinToolbars
         private string _text = "";
         public TextBoxTool(string key) : base(key) { }
         internal ToolStripTextBox Box { get; private set; }
+        public int SelectionStart { get { return Box == null ? 0 : Box.SelectionStart; } set { if (Box != null) Box.SelectionStart = value; } }
+        public int SelectionLength { get { return Box == null ? 0 : Box.SelectionLength; } set { if (Box != null) Box.SelectionLength = value; } }
+        public event ToolEventHandler ToolValueChanged;
+        internal void RaiseValueChanged() { ToolValueChanged?.Invoke(this, new ToolEventArgs(this)); }
         public string Text { get { return Box == null ? _text : Box.Text; } set { _text = value ?? ""; if (Box != null) Box.Text = _text; } }
-        internal override ToolStripItem CreateItem() { Box = new ToolStripTextBox { Text = _text }; return Box; }
+        internal override ToolStripItem CreateItem() { Box = new ToolStripTextBox { Text = _text }; Box.TextChanged += (s, e) => RaiseValueChanged(); return Box; }
     }
 
     public class ProgressBarTool : ToolBase
@@ -136,6 +150,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public DefaultableBoolean AllowTearaway { get; set; }
         public DropDownArrowStyle DropDownArrowStyle { get; set; }
         public PopupMenuSettings Settings { get; } = new PopupMenuSettings();
+        public bool IsOpen { get; internal set; }
         internal override ToolStripItem CreateItem()
         {
             ToolStripDropDownButton button = new ToolStripDropDownButton();
@@ -160,6 +175,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class ListToolItem
     {
+        public int Index { get; internal set; }
         public ListToolItem(string key, string text) { Key = key; Text = text; }
         public string Key { get; set; }
         public string Text { get; set; }
@@ -170,7 +186,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class ListToolItemsCollection : List<ListToolItem>
     {
-        public ListToolItem Add(string key, string text) { ListToolItem item = new ListToolItem(key, text); Add(item); return item; }
+        public ListToolItem Add(string key, string text) { ListToolItem item = new ListToolItem(key, text) { Index = Count }; Add(item); return item; }
+        public ListToolItem this[string key] { get { return Find(i => i.Key == key); } }
     }
 
     public class ListTool : ToolBase
@@ -178,7 +195,8 @@ namespace Infragistics.Win.UltraWinToolbars
         public ListTool(string key) : base(key) { }
         public ListToolItemsCollection ListToolItems { get; } = new ListToolItemsCollection();
         public int SelectedItemIndex { get; set; } = -1;
-        public bool DisplayCheckmarks { get; set; }
+        public bool DisplayCheckmark { get; set; }
+        public ListToolItem SelectedItem { get { return SelectedItemIndex >= 0 && SelectedItemIndex < ListToolItems.Count ? ListToolItems[SelectedItemIndex] : null; } }
         internal override ToolStripItem CreateItem() { return new ToolStripLabel(); }
     }
 
@@ -195,6 +213,7 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         public ControlContainerTool(string key) : base(key) { }
         public Control Control { get; set; }
+        public bool CanSetWidth { get; set; }
         internal override ToolStripItem CreateItem() { return Control == null ? (ToolStripItem)new ToolStripLabel() : new ToolStripControlHost(Control); }
     }
 
@@ -209,8 +228,35 @@ namespace Infragistics.Win.UltraWinToolbars
         public AppearancesHolder Settings { get; } = new AppearancesHolder();
     }
 
+    public class GalleryToolItemGroup
+    {
+        public GalleryToolItemGroup(string key) { Key = key; }
+        public string Key { get; }
+        public string Text { get; set; }
+        public KeyList Items { get; } = new KeyList();
+    }
+
+    /// <summary>Item keys of a gallery group.</summary>
+    public class KeyList : List<string> { }
+
+    public class GalleryToolItemGroupsCollection : List<GalleryToolItemGroup>
+    {
+        public int IndexOf(string key) { return FindIndex(g => g.Key == key); }
+        public GalleryToolItemGroup Add(string key) { GalleryToolItemGroup g = new GalleryToolItemGroup(key); Add(g); return g; }
+    }
+
+    public class GalleryItemSettings
+    {
+        public TextPlacement TextPlacement { get; set; }
+        public Appearance Appearance { get; set; } = new Appearance();
+        public Appearance HotTrackAppearance { get; set; } = new Appearance();
+        public Appearance SelectedAppearance { get; set; } = new Appearance();
+    }
+
     public class GalleryToolItemsCollection : List<GalleryToolItem>
     {
+        public int IndexOf(string key) { return FindIndex(i => i.Key == key); }
+        public GalleryToolItem Insert(int index, string key) { GalleryToolItem item = new GalleryToolItem(key); if (index < 0 || index > Count) Add(item); else Insert(index, item); return item; }
         public GalleryToolItem this[string key] { get { return Find(i => i.Key == key); } }
         public GalleryToolItem Add(string key) { GalleryToolItem item = new GalleryToolItem(key); Add(item); return item; }
     }
@@ -228,6 +274,16 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         public PopupGalleryTool(string key) : base(key) { }
         public GalleryToolItemsCollection Items { get; } = new GalleryToolItemsCollection();
+        public GalleryToolItemGroupsCollection Groups { get; } = new GalleryToolItemGroupsCollection();
+        public GalleryItemSettings ItemSettings { get; } = new GalleryItemSettings();
+        public Margins ItemPadding { get; } = new Margins();
+        public ShowGalleryItemText ShowItemText { get; set; }
+        public ItemStyle ItemStyle { get; set; }
+        public bool UseLargeImagesInItems { get; set; }
+        public bool ShowPreviewInRibbon { get; set; }
+        public bool AllowResizeDropDown { get; set; }
+        public Size ItemSizeInPreview { get; set; }
+        public ToolsCollection Tools { get; } = new ToolsCollection(null);
         public int MinDropDownColumns { get; set; }
         public int MaxDropDownColumns { get; set; }
         public int PreferredDropDownColumns { get; set; }
@@ -261,9 +317,18 @@ namespace Infragistics.Win.UltraWinToolbars
     }
     public delegate void ToolDropdownEventHandler(object sender, ToolDropdownEventArgs e);
 
+    public class Margins
+    {
+        public int Left { get; set; }
+        public int Top { get; set; }
+        public int Right { get; set; }
+        public int Bottom { get; set; }
+    }
+
     public class BeforeToolDropdownEventArgs : CancelEventArgs
     {
         public BeforeToolDropdownEventArgs(ToolBase tool) { Tool = tool; }
+        public Control SourceControl { get; set; }
         public ToolBase Tool { get; }
     }
     public delegate void BeforeToolDropdownEventHandler(object sender, BeforeToolDropdownEventArgs e);
@@ -286,10 +351,14 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool Visible { get; set; } = true;
         public object Tag { get; set; }
         public RibbonGroupSettings Settings { get; } = new RibbonGroupSettings();
+        public RibbonGroupLayoutAlignment LayoutAlignment { get; set; }
+        public RibbonGroupCollection ParentCollection { get { return Tab == null ? null : Tab.Groups; } }
     }
 
     public class RibbonGroupSettings
     {
+        public DefaultableBoolean ShowToolTips { get; set; }
+        public Appearance CaptionAppearance { get; set; } = new Appearance();
         public Appearance Appearance { get; set; } = new Appearance();
         public DefaultableBoolean ShowCaption { get; set; }
         public DefaultableBoolean CanCollapse { get; set; }
@@ -299,6 +368,7 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         private readonly RibbonTab _tab;
         internal RibbonGroupCollection(RibbonTab tab) { _tab = tab; }
+        public int IndexOf(string key) { return FindIndex(g => g.Key == key); }
         public RibbonGroup this[string key] { get { return Find(g => g.Key == key); } }
         public bool Exists(string key) { return this[key] != null; }
         public new void Add(RibbonGroup group) { group.Tab = _tab; base.Add(group); }
@@ -317,6 +387,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public object Tag { get; set; }
         public ContextualTabGroup ContextualTabGroup { get; set; }
         public Ribbon Ribbon { get; internal set; }
+        public UIElement UIElement { get; } = new UIElement();
     }
 
     public class RibbonTabCollection : List<RibbonTab>
@@ -343,21 +414,30 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class ContextualTabGroupCollection : List<ContextualTabGroup>
     {
+        public int IndexOf(string key) { return FindIndex(g => g.Key == key); }
+        public ContextualTabGroup Add(string key) { return Add(key, key); }
         public ContextualTabGroup this[string key] { get { return Find(g => g.Key == key); } }
         public bool Exists(string key) { return this[key] != null; }
         public ContextualTabGroup Add(string key, string caption) { ContextualTabGroup g = new ContextualTabGroup(key, caption); Add(g); return g; }
     }
 
+    /// <summary>A part of the application menu: its tools and their settings.</summary>
+    public class ToolArea
+    {
+        public ToolsCollection Tools { get; } = new ToolsCollection(null);
+        public ToolbarSettings Settings { get; } = new ToolbarSettings();
+    }
+
     public class ApplicationMenu
     {
-        public ToolsCollection ToolAreaLeft { get; } = new ToolsCollection(null);
-        public ToolsCollection ToolAreaRight { get; } = new ToolsCollection(null);
-        public ToolsCollection FooterToolbar { get; } = new ToolsCollection(null);
+        public ToolArea ToolAreaLeft { get; } = new ToolArea();
+        public ToolArea ToolAreaRight { get; } = new ToolArea();
+        public ToolArea FooterToolbar { get; } = new ToolArea();
     }
 
     public class ApplicationMenu2010
     {
-        public ToolsCollection NavigationMenu { get; } = new ToolsCollection(null);
+        public ToolArea NavigationMenu { get; } = new ToolArea();
         public Appearance Appearance { get; set; } = new Appearance();
     }
 
@@ -376,7 +456,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public ContextualTabGroupCollection ContextualTabGroups { get; } = new ContextualTabGroupCollection();
         public RibbonGroupSettings GroupSettings { get; } = new RibbonGroupSettings();
         public bool IsMinimized { get; set; }
-        public ToolsCollection TabItemToolbar { get; } = new ToolsCollection(null);
+        public ToolArea TabItemToolbar { get; } = new ToolArea();
         public QuickAccessToolbar QuickAccessToolbar { get; } = new QuickAccessToolbar();
         public FileMenuStyle FileMenuStyle { get; set; }
         public ApplicationMenu ApplicationMenu { get; } = new ApplicationMenu();
@@ -386,6 +466,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class ToolsCollection : List<ToolBase>
     {
+        public int IndexOf(string key) { return FindIndex(t => t.Key == key); }
+        public void Remove(string key) { int i = IndexOf(key); if (i >= 0) RemoveAt(i); }
         private readonly UltraToolbarsManager _manager;
         internal ToolsCollection(UltraToolbarsManager manager) { _manager = manager; }
         public ToolBase this[string key] { get { return Find(t => t.Key == key); } }
@@ -437,6 +519,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public Appearance HotTrackAppearance { get; set; } = new Appearance();
         public Appearance PressedAppearance { get; set; } = new Appearance();
         public ToolDisplayStyle ToolDisplayStyle { get; set; }
+        public LabelMenuDisplayStyle LabelDisplayStyle { get; set; }
         public int PaddingLeft { get; set; }
         public int PaddingRight { get; set; }
         public int PaddingTop { get; set; }
@@ -457,19 +540,22 @@ namespace Infragistics.Win.UltraWinToolbars
         public ToolbarSettings Settings { get; } = new ToolbarSettings();
         public bool IsMainMenuBar { get; set; }
         public bool ShowInToolbarList { get; set; } = true;
+        public object Tag { get; set; }
     }
 
     public class ToolbarsCollection : List<UltraToolbar>
     {
+        public int IndexOf(string key) { return FindIndex(t => t.Key == key); }
+        public UltraToolbar AddToolbar(string key) { UltraToolbar toolbar = new UltraToolbar(key) { Text = key }; Add(toolbar); return toolbar; }
         public UltraToolbar this[string key] { get { return Find(t => t.Key == key); } }
         public new void AddRange(IEnumerable<UltraToolbar> toolbars) { base.AddRange(toolbars); }
     }
 
     public class ToolClickEventArgs : EventArgs
     {
-        public ToolClickEventArgs(ToolBase tool, object listToolItem) { Tool = tool; ListToolItem = listToolItem; }
+        public ToolClickEventArgs(ToolBase tool, ListToolItem listToolItem) { Tool = tool; ListToolItem = listToolItem; }
         public ToolBase Tool { get; }
-        public object ListToolItem { get; }
+        public ListToolItem ListToolItem { get; }
     }
 
     public delegate void ToolClickEventHandler(object sender, ToolClickEventArgs e);
@@ -485,7 +571,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public ToolbarsCollection Toolbars { get; } = new ToolbarsCollection();
         public ToolbarSettings ToolbarSettings { get; } = new ToolbarSettings();
         public Control DockWithinContainer { get; set; }
-        public ContainerControl DockWithinContainerBaseType { get; set; }
+        public Type DockWithinContainerBaseType { get; set; }
         public ToolbarStyle Style { get; set; }
         public RuntimeCustomizationOptions RuntimeCustomizationOptions { get; set; }
         public int ShowFullMenusDelay { get; set; }
@@ -501,6 +587,25 @@ namespace Infragistics.Win.UltraWinToolbars
         public AppearancesCollection Appearances { get; } = new AppearancesCollection();
         public Ribbon Ribbon { get; } = new Ribbon();
         public bool ShowToolTips { get; set; } = true;
+        public DefaultableBoolean ShowMenuShadows { get; set; }
+        public bool Office2007UICompatibility { get; set; }
+        public bool MdiMergeable { get; set; }
+        public bool LockToolbars { get; set; }
+        private readonly Dictionary<Control, string> _contextMenus = new Dictionary<Control, string>();
+        /// <summary>Shows the popup menu tool of that key when the control is right-clicked.</summary>
+        public void SetContextMenuUltra(Control control, string key)
+        {
+            _contextMenus[control] = key;
+            ToolBase tool = Tools[key];
+            ContextMenuStrip menu = new ContextMenuStrip();
+            if (tool is PopupMenuTool popup)
+                foreach (ToolBase item in popup.Tools)
+                {
+                    ToolBase current = item;
+                    menu.Items.Add(item.SharedProps.Caption ?? item.Key, null, (s, e) => Click(current));
+                }
+            control.ContextMenuStrip = menu;
+        }
         public void BeginUpdate() { }
         public void EndUpdate() { Refresh(); }
 
@@ -550,8 +655,14 @@ namespace Infragistics.Win.UltraWinToolbars
         internal void Click(ToolBase tool) { OnToolClick(new ToolClickEventArgs(tool, null)); }
     }
 
+    public class UltraToolbarsDockAreaUIElement : UIElement { }
+    public class RibbonTabAreaUIElement : UIElement { }
+    public class RibbonAreaUIElement : UIElement { }
+    public class ApplicationMenuControlUIElement : UIElement { }
+
     public class UltraToolbarsDockArea : Panel
     {
+        public int InitialResizeAreaExtent { get; set; }
         private UltraToolbarsManager _manager;
         private DockedPosition _position;
 

@@ -64,6 +64,7 @@ namespace Infragistics.Win
         public HAlign ImageHAlign { get; set; }
         public VAlign ImageVAlign { get; set; }
         public Alpha ImageAlpha { get; set; }
+        public Alpha ForegroundAlpha { get; set; }
         public Image ImageBackground { get; set; }
         public Alpha ImageBackgroundAlpha { get; set; }
         public HAlign TextHAlign { get; set; }
@@ -151,6 +152,15 @@ namespace Infragistics.Win
     }
 
     public class UIElementsCollection : System.Collections.Generic.List<UIElement> { }
+
+    public class ImageAndTextUIElement : UIElement
+    {
+        public class ImageAndTextDependentTextUIElement : UIElement { }
+        public class ImageAndTextDependentImageUIElement : UIElement { }
+    }
+
+    public class PopupGalleryItemUIElement : UIElement { }
+    public class GalleryPreviewItemUIElement : UIElement { }
 
     public class CheckBoxUIElement : UIElement
     {

@@ -2965,6 +2965,22 @@ namespace ZaltaVex.AppDom.v5
         Reset_2888 = 2754,
         Stop = 2755,
         TextPage = 2756,
-        UserGroup = 2757
+        UserGroup = 2757,
+        PageAttachment = 2758,
+        CommonFiles16x16Book = 2759,
+        Save = 2760,
+        SaveAs = 2761,
+        OpenFile = 2762,
+        DocumentCancel = 2763,
+        Remove = 2764,
+        DocumentsCancel = 2765,
+        DocumentAdd = 2766,
+        Settings = 2767,
+        Idea = 2768,
+        Docs = 2769,
+        SmallUser = 2770,
+        Update = 2771,
+        Tools = 2772,
+        Generic16 = 2773
     }
 }
