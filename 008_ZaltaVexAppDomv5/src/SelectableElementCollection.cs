@@ -29,7 +29,7 @@ namespace ZaltaVex.AppDom.v5
 		class SelectedElementCollection : ElementCollection
 		{
 			public SelectedElementCollection()
-				: base(null)
+				: base((object)null)
 			{ }
 
 			/// <summary>

@@ -40,8 +40,10 @@ namespace Infragistics.Win.UltraWinEditors
     public delegate void EditorButtonEventHandler(object sender, EditorButtonEventArgs e);
 
     /// <summary>Shared base of the editors: a panel holding one inner control and buttons.</summary>
-    public abstract class UltraEditorBase : UserControl
+    public abstract class UltraEditorBase : UserControl, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public Appearance Appearance { get; set; } = new Appearance();
         public UIElementBorderStyle BorderStyle { get; set; }
         public UIElementButtonStyle ButtonStyle { get; set; }

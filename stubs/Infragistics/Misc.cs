@@ -5,8 +5,10 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.Misc
 {
-    public class UltraButton : Button
+    public class UltraButton : Button, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance HotTrackAppearance { get; set; } = new Appearance();
         public Appearance PressedAppearance { get; set; } = new Appearance();
@@ -24,8 +26,10 @@ namespace Infragistics.Win.Misc
     }
 
     /// <summary>A panel whose controls live in ClientArea.</summary>
-    public class UltraPanel : Panel
+    public class UltraPanel : Panel, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public UltraPanel()
         {
             ClientArea = this;

@@ -54,8 +54,10 @@ namespace Infragistics.Win.UltraWinStatusBar
         public new void AddRange(IEnumerable<UltraStatusPanel> panels) { base.AddRange(panels); }
     }
 
-    public class UltraStatusBar : StatusStrip
+    public class UltraStatusBar : StatusStrip, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public StatusPanelsCollection Panels { get; } = new StatusPanelsCollection();
         public ViewStyle ViewStyle { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
@@ -71,8 +73,10 @@ namespace Infragistics.Win.UltraWinProgressBar
 {
     public enum ProgressBarStyle { Continuous, Segmented, SegmentedPartial }
 
-    public class UltraProgressBar : ProgressBar
+    public class UltraProgressBar : ProgressBar, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public new ProgressBarStyle Style { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance FillAppearance { get; set; } = new Appearance();

@@ -86,7 +86,16 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool OwnerIsRibbonGroup { get { return OwningRibbonGroup != null; } }
         public int WidthResolved { get { return _shared.Width > 0 ? _shared.Width : 80; } }
         public Rectangle Bounds { get; internal set; }
-        internal void Share(ToolBase definition) { _shared = definition._shared; }
+        internal virtual void Share(ToolBase definition) { _shared = definition._shared; }
+
+        /// <summary>A new instance of this tool, sharing its properties.</summary>
+        internal ToolBase CreateInstance()
+        {
+            ToolBase tool = (ToolBase)Activator.CreateInstance(GetType(), Key);
+            tool.Share(this);
+            tool.ToolbarsManager = ToolbarsManager;
+            return tool;
+        }
         internal abstract ToolStripItem CreateItem();
     }
 
@@ -145,8 +154,9 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class PopupMenuTool : ToolBase
     {
-        public PopupMenuTool(string key) : base(key) { Tools = new ToolsCollection(null); }
-        public ToolsCollection Tools { get; }
+        public PopupMenuTool(string key) : base(key) { Tools = new ToolsCollection(() => ToolbarsManager); }
+        public ToolsCollection Tools { get; private set; }
+        internal override void Share(ToolBase definition) { base.Share(definition); if (definition is PopupMenuTool popup) Tools = popup.Tools; }
         public DefaultableBoolean AllowTearaway { get; set; }
         public DropDownArrowStyle DropDownArrowStyle { get; set; }
         public PopupMenuSettings Settings { get; } = new PopupMenuSettings();
@@ -272,7 +282,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class PopupGalleryTool : ToolBase
     {
-        public PopupGalleryTool(string key) : base(key) { }
+        public PopupGalleryTool(string key) : base(key) { Tools = new ToolsCollection(() => ToolbarsManager); }
         public GalleryToolItemsCollection Items { get; } = new GalleryToolItemsCollection();
         public GalleryToolItemGroupsCollection Groups { get; } = new GalleryToolItemGroupsCollection();
         public GalleryItemSettings ItemSettings { get; } = new GalleryItemSettings();
@@ -283,7 +293,8 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool ShowPreviewInRibbon { get; set; }
         public bool AllowResizeDropDown { get; set; }
         public Size ItemSizeInPreview { get; set; }
-        public ToolsCollection Tools { get; } = new ToolsCollection(null);
+        public ToolsCollection Tools { get; private set; }
+        internal override void Share(ToolBase definition) { base.Share(definition); if (definition is PopupGalleryTool gallery) Tools = gallery.Tools; }
         public int MinDropDownColumns { get; set; }
         public int MaxDropDownColumns { get; set; }
         public int PreferredDropDownColumns { get; set; }
@@ -343,7 +354,7 @@ namespace Infragistics.Win.UltraWinToolbars
     public class RibbonGroup
     {
         public RibbonGroup(string key) : this(key, key) { }
-        public RibbonGroup(string key, string caption) { Key = key; Caption = caption; Tools = new ToolsCollection(null); }
+        public RibbonGroup(string key, string caption) { Key = key; Caption = caption; Tools = new ToolsCollection(() => Tab?.Ribbon?.Manager); }
         public string Key { get; }
         public string Caption { get; set; }
         public ToolsCollection Tools { get; }
@@ -424,43 +435,62 @@ namespace Infragistics.Win.UltraWinToolbars
     /// <summary>A part of the application menu: its tools and their settings.</summary>
     public class ToolArea
     {
-        public ToolsCollection Tools { get; } = new ToolsCollection(null);
+        internal ToolArea(Func<UltraToolbarsManager> owner) { Tools = new ToolsCollection(owner); }
+        public ToolsCollection Tools { get; }
         public ToolbarSettings Settings { get; } = new ToolbarSettings();
     }
 
     public class ApplicationMenu
     {
-        public ToolArea ToolAreaLeft { get; } = new ToolArea();
-        public ToolArea ToolAreaRight { get; } = new ToolArea();
-        public ToolArea FooterToolbar { get; } = new ToolArea();
+        internal ApplicationMenu(Func<UltraToolbarsManager> owner)
+        {
+            ToolAreaLeft = new ToolArea(owner);
+            ToolAreaRight = new ToolArea(owner);
+            FooterToolbar = new ToolArea(owner);
+        }
+        public ToolArea ToolAreaLeft { get; }
+        public ToolArea ToolAreaRight { get; }
+        public ToolArea FooterToolbar { get; }
     }
 
     public class ApplicationMenu2010
     {
-        public ToolArea NavigationMenu { get; } = new ToolArea();
+        internal ApplicationMenu2010(Func<UltraToolbarsManager> owner) { NavigationMenu = new ToolArea(owner); }
+        public ToolArea NavigationMenu { get; }
         public Appearance Appearance { get; set; } = new Appearance();
     }
 
     public class QuickAccessToolbar
     {
-        public ToolsCollection Tools { get; } = new ToolsCollection(null);
+        internal QuickAccessToolbar(Func<UltraToolbarsManager> owner) { Tools = new ToolsCollection(owner); }
+        public ToolsCollection Tools { get; }
         public bool Visible { get; set; }
     }
 
     public class Ribbon
     {
-        public Ribbon() { Tabs = new RibbonTabCollection(this); }
+        public Ribbon() : this(null) { }
+        internal Ribbon(UltraToolbarsManager manager)
+        {
+            Manager = manager;
+            Tabs = new RibbonTabCollection(this);
+            TabItemToolbar = new ToolArea(() => Manager);
+            QuickAccessToolbar = new QuickAccessToolbar(() => Manager);
+            ApplicationMenu = new ApplicationMenu(() => Manager);
+            ApplicationMenu2010 = new ApplicationMenu2010(() => Manager);
+        }
+        internal UltraToolbarsManager Manager { get; }
         public bool Visible { get; set; }
         public RibbonTabCollection Tabs { get; }
         public RibbonTab SelectedTab { get; set; }
         public ContextualTabGroupCollection ContextualTabGroups { get; } = new ContextualTabGroupCollection();
         public RibbonGroupSettings GroupSettings { get; } = new RibbonGroupSettings();
         public bool IsMinimized { get; set; }
-        public ToolArea TabItemToolbar { get; } = new ToolArea();
-        public QuickAccessToolbar QuickAccessToolbar { get; } = new QuickAccessToolbar();
+        public ToolArea TabItemToolbar { get; }
+        public QuickAccessToolbar QuickAccessToolbar { get; }
         public FileMenuStyle FileMenuStyle { get; set; }
-        public ApplicationMenu ApplicationMenu { get; } = new ApplicationMenu();
-        public ApplicationMenu2010 ApplicationMenu2010 { get; } = new ApplicationMenu2010();
+        public ApplicationMenu ApplicationMenu { get; }
+        public ApplicationMenu2010 ApplicationMenu2010 { get; }
         public string Caption { get; set; }
     }
 
@@ -469,33 +499,32 @@ namespace Infragistics.Win.UltraWinToolbars
         public int IndexOf(string key) { return FindIndex(t => t.Key == key); }
         public void Remove(string key) { int i = IndexOf(key); if (i >= 0) RemoveAt(i); }
         private readonly UltraToolbarsManager _manager;
+        private readonly Func<UltraToolbarsManager> _owner;
         internal ToolsCollection(UltraToolbarsManager manager) { _manager = manager; }
+        internal ToolsCollection(Func<UltraToolbarsManager> owner) { _owner = owner; }
+        private UltraToolbarsManager Owner { get { return _manager ?? _owner?.Invoke(); } }
         public ToolBase this[string key] { get { return Find(t => t.Key == key); } }
         public bool Exists(string key) { return this[key] != null; }
         public new void AddRange(IEnumerable<ToolBase> tools) { foreach (ToolBase tool in tools) Add(tool); }
         public new void Add(ToolBase tool)
         {
-            if (_manager != null)
-            {
-                tool.ToolbarsManager = _manager;
-                _manager.Adopt(tool);
-            }
+            UltraToolbarsManager owner = Owner;
+            if (owner != null)
+                tool.ToolbarsManager = owner;
             base.Add(tool);
         }
         public ToolBase InsertTool(int index, string key)
         {
-            ToolBase definition = _manager?.Tools[key];
-            ToolBase tool = new ButtonTool(key);
-            if (definition != null) tool.Share(definition);
+            ToolBase definition = Owner?.Tools[key];
+            ToolBase tool = definition != null ? definition.CreateInstance() : new ButtonTool(key);
             Insert(index, tool);
             return tool;
         }
 
         public ToolBase AddTool(string key)
         {
-            ToolBase definition = _manager?.Tools[key];
-            ToolBase tool = new ButtonTool(key);
-            if (definition != null) tool.Share(definition);
+            ToolBase definition = Owner?.Tools[key];
+            ToolBase tool = definition != null ? definition.CreateInstance() : new ButtonTool(key);
             Add(tool);
             return tool;
         }
@@ -528,7 +557,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class UltraToolbar
     {
-        public UltraToolbar(string key) { Key = key; NonInheritedTools = new ToolsCollection(null); Tools = NonInheritedTools; }
+        public UltraToolbar(string key) { Key = key; NonInheritedTools = new ToolsCollection(() => Manager); Tools = NonInheritedTools; }
+        internal UltraToolbarsManager Manager { get; set; }
         public string Key { get; }
         public string Text { get; set; }
         public bool Visible { get; set; } = true;
@@ -545,10 +575,13 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class ToolbarsCollection : List<UltraToolbar>
     {
+        private readonly UltraToolbarsManager _manager;
+        internal ToolbarsCollection(UltraToolbarsManager manager) { _manager = manager; }
+        public new void Add(UltraToolbar toolbar) { toolbar.Manager = _manager; base.Add(toolbar); }
+        public new void AddRange(IEnumerable<UltraToolbar> toolbars) { foreach (UltraToolbar t in toolbars) Add(t); }
         public int IndexOf(string key) { return FindIndex(t => t.Key == key); }
         public UltraToolbar AddToolbar(string key) { UltraToolbar toolbar = new UltraToolbar(key) { Text = key }; Add(toolbar); return toolbar; }
         public UltraToolbar this[string key] { get { return Find(t => t.Key == key); } }
-        public new void AddRange(IEnumerable<UltraToolbar> toolbars) { base.AddRange(toolbars); }
     }
 
     public class ToolClickEventArgs : EventArgs
@@ -564,11 +597,11 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         private readonly List<UltraToolbarsDockArea> _dockAreas = new List<UltraToolbarsDockArea>();
 
-        public UltraToolbarsManager() { Tools = new ToolsCollection(this); }
+        public UltraToolbarsManager() { Tools = new ToolsCollection(this); Toolbars = new ToolbarsCollection(this); Ribbon = new Ribbon(this); }
         public UltraToolbarsManager(IContainer container) : this() { container?.Add(this); }
 
         public ToolsCollection Tools { get; }
-        public ToolbarsCollection Toolbars { get; } = new ToolbarsCollection();
+        public ToolbarsCollection Toolbars { get; }
         public ToolbarSettings ToolbarSettings { get; } = new ToolbarSettings();
         public Control DockWithinContainer { get; set; }
         public Type DockWithinContainerBaseType { get; set; }
@@ -585,7 +618,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool UseFlatMode { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
         public AppearancesCollection Appearances { get; } = new AppearancesCollection();
-        public Ribbon Ribbon { get; } = new Ribbon();
+        public Ribbon Ribbon { get; }
         public bool ShowToolTips { get; set; } = true;
         public DefaultableBoolean ShowMenuShadows { get; set; }
         public bool Office2007UICompatibility { get; set; }
@@ -630,8 +663,6 @@ namespace Infragistics.Win.UltraWinToolbars
 
         /// <summary>Raises ToolClick for the tool, as a click on it does.</summary>
         public void PerformClick(ToolBase tool) { OnToolClick(new ToolClickEventArgs(tool, null)); }
-
-        internal void Adopt(ToolBase tool) { }
 
         internal void Register(UltraToolbarsDockArea area) { if (!_dockAreas.Contains(area)) _dockAreas.Add(area); Refresh(); }
 
