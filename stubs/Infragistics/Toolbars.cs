@@ -680,7 +680,7 @@ namespace Infragistics.Win.UltraWinToolbars
                     if (definition != null && definition != tool) tool.Share(definition);
                 }
             foreach (UltraToolbarsDockArea area in _dockAreas)
-                area.Rebuild(Toolbars.Where(t => t.DockedPosition == area.DockedPosition && t.Visible));
+                area.Rebuild(Toolbars.Where(t => t.DockedPosition == area.DockedPosition && t.Visible), area.DockedPosition == DockedPosition.Top && Ribbon.Visible ? Ribbon : null);
         }
 
         internal void Click(ToolBase tool) { OnToolClick(new ToolClickEventArgs(tool, null)); }
@@ -715,14 +715,43 @@ namespace Infragistics.Win.UltraWinToolbars
             set { _manager = value; value?.Register(this); }
         }
 
-        internal void Rebuild(IEnumerable<UltraToolbar> toolbars)
+        /// <summary>
+        /// Shows the toolbars as tool strips and, in the top area, the ribbon as tabs whose pages
+        /// hold a strip of each group's tools.
+        /// </summary>
+        internal void Rebuild(IEnumerable<UltraToolbar> toolbars, Ribbon ribbon)
         {
             Controls.Clear();
             foreach (UltraToolbar toolbar in toolbars.Reverse())
+                Controls.Add(MakeStrip(toolbar.Text, toolbar.NonInheritedTools));
+            if (ribbon != null)
             {
-                ToolStrip strip = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Text = toolbar.Text };
-                foreach (ToolBase tool in toolbar.NonInheritedTools)
+                TabControl tabs = new TabControl { Dock = DockStyle.Top, Height = 64 };
+                foreach (RibbonTab tab in ribbon.Tabs.Where(t => t.Visible && (t.ContextualTabGroup == null || t.ContextualTabGroup.Visible)))
                 {
+                    TabPage page = new TabPage(tab.Caption ?? tab.Key) { Tag = tab };
+                    ToolStrip strip = MakeStrip(tab.Caption, tab.Groups.Where(g => g.Visible).SelectMany((g, i) => i == 0 ? g.Tools : new ToolBase[] { null }.Concat(g.Tools)));
+                    page.Controls.Add(strip);
+                    tabs.TabPages.Add(page);
+                    if (tab == ribbon.SelectedTab)
+                        tabs.SelectedTab = page;
+                }
+                tabs.SelectedIndexChanged += (s, e) => { if (tabs.SelectedTab != null) ribbon.SelectedTab = (RibbonTab)tabs.SelectedTab.Tag; };
+                Controls.Add(tabs);
+            }
+        }
+
+        /// <summary>A tool strip of the tools; a null tool is a separator.</summary>
+        private ToolStrip MakeStrip(string text, IEnumerable<ToolBase> tools)
+        {
+                ToolStrip strip = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Text = text };
+                foreach (ToolBase tool in tools)
+                {
+                    if (tool == null)
+                    {
+                        strip.Items.Add(new ToolStripSeparator());
+                        continue;
+                    }
                     ToolBase current = tool;
                     ToolStripItem item = tool.CreateItem();
                     SharedProps props = tool.SharedProps;
@@ -740,8 +769,7 @@ namespace Infragistics.Win.UltraWinToolbars
                     item.Click += (s, e) => _manager?.Click(current);
                     strip.Items.Add(item);
                 }
-                Controls.Add(strip);
-            }
+                return strip;
         }
     }
 }
