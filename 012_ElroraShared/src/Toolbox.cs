@@ -60,7 +60,7 @@ namespace Elrora.Shared
                 return;
             if (Environment.OSVersion.Platform == PlatformID.Unix)
             {
-                using (Process chmod = Process.Start(new ProcessStartInfo("chmod", "a+rw \"" + path + "\"") { UseShellExecute = false }))
+                using (Process chmod = Process.Start(new ProcessStartInfo("chmod", "a+rw \"" + path.Replace('\\', '/') + "\"") { UseShellExecute = false }))
                     chmod.WaitForExit();
                 return;
             }
