@@ -46,16 +46,30 @@ namespace Tests
         }
 
         [Test]
-        public void StartsToItsMainWindowWithTheRibbon()
+        public void StartsToItsMainWindowOpensItsDocumentsAndTakesThoseOfASecondLaunch()
         {
+            string folder = Runner.TempFolder();
+            string first = Path.Combine(folder, "first.url"), second = Path.Combine(folder, "second.url");
+            File.WriteAllText(first, "one");
+            File.WriteAllText(second, "two");
             Form main = null;
             string[] tabs = null;
+            int handedOn = -1;
+            Func<string, bool> isOpen = path => DomApplication.Documents.Cast<Document>().Any(d => d.Path == path);
             using (Timer timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (s, e) =>
                 {
                     main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == "ZaltaVex.Manager.MainForm" && f.Visible);
-                    if (main == null || !DomApplication.HasFinishedStarting)
+                    if (main == null || !DomApplication.HasFinishedStarting || !isOpen(first))
+                        return;
+                    if (handedOn == -1)
+                    {
+                        // A second launch hands its document to this one and ends.
+                        handedOn = Run(second);
+                        return;
+                    }
+                    if (!isOpen(second))
                         return;
                     timer.Stop();
                     tabs = main.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<TabControl>()
@@ -63,10 +77,11 @@ namespace Tests
                     main.Close();
                 };
                 timer.Start();
-                Assert.AreEqual(0, Run());
+                Assert.AreEqual(0, Run(first));
             }
-            Assert.IsNotNull(main, "the main window was shown");
+            Assert.IsNotNull(tabs, "the main window was shown with both documents");
             CollectionAssert.Contains(tabs, "Home");
+            Assert.AreEqual(0, handedOn);
         }
     }
 }
