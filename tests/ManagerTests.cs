@@ -45,19 +45,55 @@ namespace Tests
             Assert.IsNotNull(shown);
         }
 
+        /// <summary>
+        /// The Manager's UI starts once per process, so one run covers the start, the documents of
+        /// the command line and of a second launch, and a new document.
+        /// </summary>
         [Test]
-        public void StartsToItsMainWindowOpensItsDocumentsAndTakesThoseOfASecondLaunch()
+        public void StartsToItsMainWindowOpensDocumentsAndCreatesANewOne()
         {
             string folder = Runner.TempFolder();
             string first = Path.Combine(folder, "first.url"), second = Path.Combine(folder, "second.url");
             File.WriteAllText(first, "one");
             File.WriteAllText(second, "two");
+            string resx = Path.Combine(folder, "Strings.resx");
+            using (var writer = new System.Resources.ResXResourceWriter(resx))
+                writer.AddResource("Hello", "Hello");
             Form main = null;
             string[] tabs = null;
             int handedOn = -1;
+            bool picked = false;
+            Document created = null;
             Func<string, bool> isOpen = path => DomApplication.Documents.Cast<Document>().Any(d => d.Path == path);
             using (Timer timer = new Timer { Interval = 200 })
+            using (Timer dialog = new Timer { Interval = 200 })
             {
+                dialog.Tick += (s, e) =>
+                {
+                    Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f != main);
+                    if (form == null)
+                        return;
+                    if (form.GetType().FullName == "ZaltaVex.Manager.NewDocumentForm")
+                    {
+                        // The user picks "Translation" in the New Document form and presses New.
+                        picked = true;
+                        Grid grid = All(form).OfType<Grid>().Single();
+                        grid.ActiveRow = grid.Rows.First(r => r.Cells.Cast<Infragistics.Win.UltraWinGrid.UltraGridCell>().Any(c => Equals(c.Value, "Translation")));
+                        All(form).OfType<Button>().Single(b => b.Name == "_new").PerformClick();
+                    }
+                    else if (form is Elrora.Shared.MessageBoxEx)
+                    {
+                        // Its editor asks for a first culture; Mono lists no framework cultures, so none is added.
+                        dialog.Stop();
+                        All(form).OfType<Button>().First(b => b.Text == "Cancel").PerformClick();
+                    }
+                    else if (picked)
+                    {
+                        // A translation project starts from the .resx file chosen in the open dialog.
+                        All(form).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = resx;
+                        All(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                    }
+                };
                 timer.Tick += (s, e) =>
                 {
                     main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == "ZaltaVex.Manager.MainForm" && f.Visible);
@@ -74,6 +110,9 @@ namespace Tests
                     timer.Stop();
                     tabs = main.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<TabControl>()
                         .SelectMany(t => t.TabPages.Cast<TabPage>()).Select(p => p.Text).ToArray();
+                    dialog.Start();
+                    DomApplication.New(null);
+                    created = DomApplication.Documents.Cast<Document>().FirstOrDefault(d => d.DocumentType.TypeId == "TRANSLATION");
                     main.Close();
                 };
                 timer.Start();
@@ -82,6 +121,14 @@ namespace Tests
             Assert.IsNotNull(tabs, "the main window was shown with both documents");
             CollectionAssert.Contains(tabs, "Home");
             Assert.AreEqual(0, handedOn);
+            Assert.IsTrue(picked, "the New Document form was shown");
+            Assert.IsNotNull(created, "a translation document was created");
+            StringAssert.Contains(resx, ((TranslationDocument)created).Project.OuterXml);
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
     }
 }

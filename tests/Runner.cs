@@ -31,7 +31,7 @@ namespace Tests
         {
             var runner = new NUnitTestAssemblyRunner(new DefaultTestAssemblyBuilder());
             runner.Load(typeof(Runner).Assembly, new Dictionary<string, object>());
-            ITestResult result = runner.Run(new Listener(), TestFilter.Empty);
+            ITestResult result = runner.Run(new Listener(), args.Length == 0 ? TestFilter.Empty : TestFilter.FromXml("<filter><test re=\"1\">" + args[0] + "</test></filter>"));
             Report(result);
             Console.WriteLine("{0} passed, {1} failed, {2} skipped", result.PassCount, result.FailCount, result.SkipCount);
             return result.FailCount > 0 || result.PassCount == 0 ? 1 : 0;

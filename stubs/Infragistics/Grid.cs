@@ -272,13 +272,13 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 object item = Row.ListObject;
                 if (item == null) return null;
-                PropertyDescriptor p = TypeDescriptor.GetProperties(item)[Column.Key];
+                PropertyDescriptor p = (Row.Grid.ItemProperties ?? TypeDescriptor.GetProperties(item))[Column.Key];
                 return p == null ? Row.GetUnboundValue(Column.Key) : p.GetValue(item);
             }
             set
             {
                 object item = Row.ListObject;
-                PropertyDescriptor p = item == null ? null : TypeDescriptor.GetProperties(item)[Column.Key];
+                PropertyDescriptor p = item == null ? null : (Row.Grid.ItemProperties ?? TypeDescriptor.GetProperties(item))[Column.Key];
                 if (p == null) Row.SetUnboundValue(Column.Key, value);
                 else p.SetValue(item, value);
             }
@@ -508,6 +508,8 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 if (_view.CurrentRow != null && _view.CurrentRow.Index < _rows.Count)
                     ActiveRow = _rows[_view.CurrentRow.Index];
+                Selected.Rows.Clear();
+                Selected.Rows.AddRange(_view.SelectedRows.Cast<DataGridViewRow>().Where(r => r.Index < _rows.Count).OrderBy(r => r.Index).Select(r => _rows[r.Index]));
             };
             _view.CellDoubleClick += (s, e) => { if (ActiveCell != null) OnDoubleClickCell(new DoubleClickCellEventArgs(ActiveCell)); };
             _view.CellContentClick += (s, e) =>
@@ -531,7 +533,26 @@ namespace Infragistics.Win.UltraWinGrid
         public object DataSource
         {
             get { return _dataSource; }
-            set { _dataSource = value; Rebind(); }
+            set
+            {
+                if (Bound != null) Bound.ListChanged -= Bound_ListChanged;
+                _dataSource = value;
+                if (Bound != null) Bound.ListChanged += Bound_ListChanged;
+                Rebind();
+            }
+        }
+
+        /// <summary>The bound list's item properties (its own, where it is an ITypedList).</summary>
+        internal PropertyDescriptorCollection ItemProperties { get; private set; }
+
+        private IBindingList Bound { get { return _dataSource as IBindingList ?? (_dataSource as IListSource)?.GetList() as IBindingList; } }
+
+        /// <summary>Rows follow the bound list's changes; the layout is initialized once per data source.</summary>
+        private void Bound_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (_updates > 0 || _rebinding) return;
+            _rebinding = true;
+            try { RebindRows(false); } finally { _rebinding = false; }
         }
 
         public UltraGridRow ActiveRow
@@ -612,8 +633,10 @@ namespace Infragistics.Win.UltraWinGrid
         public bool PerformAction(UltraGridAction action, bool shift, bool control) { return PerformAction(action); }
         public UpdateMode UpdateMode { get; set; }
         public void UpdateData() { PerformAction(UltraGridAction.CommitRow); }
-        public void BeginUpdate() { }
-        public void EndUpdate() { Rebind(); }
+        private int _updates;
+        private bool _rebinding;
+        public void BeginUpdate() { _updates++; }
+        public void EndUpdate() { if (_updates > 0) _updates--; Rebind(); }
         public void BeginInit() { }
         public void EndInit() { }
         public UIElement GetUIElementFromPoint(Point point) { return null; }
@@ -621,13 +644,20 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Rebuilds band 0, the rows and the view from the data source.</summary>
         internal void Rebind()
         {
+            if (_updates > 0 || _rebinding) return;
+            _rebinding = true;
+            try { RebindRows(true); } finally { _rebinding = false; }
+        }
+
+        private void RebindRows(bool layout)
+        {
             IList list = _dataSource as IList ?? (_dataSource as IListSource)?.GetList() ?? (_dataSource as IEnumerable)?.Cast<object>().ToList();
             if (DisplayLayout.Bands.Count == 0)
                 DisplayLayout.Bands.Add(new UltraGridBand("Band 0", -1) { Layout = DisplayLayout });
             UltraGridBand band = DisplayLayout.Bands[0];
-            Type itemType = list == null ? null : ListBindingHelper.GetListItemType(list);
-            if (itemType != null)
-                foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(itemType))
+            ItemProperties = list == null ? null : ListBindingHelper.GetListItemProperties(list);
+            if (ItemProperties != null)
+                foreach (PropertyDescriptor p in ItemProperties)
                     if (!band.Columns.Exists(p.Name) && p.IsBrowsable)
                         band.Columns.Add(new UltraGridColumn(p.Name) { DataType = p.PropertyType, IsBound = true, Hidden = false });
 
@@ -636,7 +666,8 @@ namespace Infragistics.Win.UltraWinGrid
             if (list != null)
                 for (int i = 0; i < list.Count; i++)
                     _rows.List.Add(new UltraGridRow(this, band, list[i], i));
-            OnInitializeLayout(new InitializeLayoutEventArgs(DisplayLayout));
+            if (layout)
+                OnInitializeLayout(new InitializeLayoutEventArgs(DisplayLayout));
             foreach (UltraGridRow row in _rows)
                 OnInitializeRow(new InitializeRowEventArgs(row, false));
             RefreshView();
