@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinProgressBar;
 using Elrora.Shared;
+using GradientStyle = Infragistics.Win.GradientStyle;
+using ProgressBarStyle = Infragistics.Win.UltraWinProgressBar.ProgressBarStyle;
 
 namespace ZaltaVex.CodeVeil.Core.v5
 {
@@ -371,7 +373,7 @@ namespace ZaltaVex.CodeVeil.Core.v5
             // headerLabel
             // 
             this.headerLabel.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            dropShadow1.Enabled = false;
+            dropShadow1.Visible = false;
             this.headerLabel.DropShadow = dropShadow1;
             this.headerLabel.Location = new Point(0, 0);
             this.headerLabel.Name = "headerLabel";

@@ -71,7 +71,7 @@ namespace ZaltaVex.CodeVeil.Core.v5 {
       Body.Controls.Add(ContentPanel);
       Body.Dock = DockStyle.Fill;
       Body.ForeColor = Color.White;
-      Body.GradientRotation = -90F;
+      Body.GradientAngle = -90F;
       Body.Location = new Point(0, 0);
       Body.Name = "Body";
       Body.Size = new Size(624, 213);
@@ -134,7 +134,7 @@ namespace ZaltaVex.CodeVeil.Core.v5 {
       BottomPanel.BackColor2 = Color.White;
       BottomPanel.BackgroundImageLayout = ImageLayout.None;
       BottomPanel.Dock = DockStyle.Bottom;
-      BottomPanel.GradientRotation = -90F;
+      BottomPanel.GradientAngle = -90F;
       BottomPanel.Location = new Point(0, 213);
       BottomPanel.Name = "gradientPanel1";
       BottomPanel.Size = new Size(624, 3);
@@ -150,7 +150,7 @@ namespace ZaltaVex.CodeVeil.Core.v5 {
       Footer.Controls.Add(MainMenu);
       Footer.Dock = DockStyle.Bottom;
       Footer.GradientFocus = 1F;
-      Footer.GradientRotation = 90F;
+      Footer.GradientAngle = 90F;
       Footer.Location = new Point(0, 216);
       Footer.Name = "Footer";
       Footer.Size = new Size(624, 37);

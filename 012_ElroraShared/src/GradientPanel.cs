@@ -103,6 +103,14 @@ namespace Elrora.Shared
 			set { _gradientAngle = value; InvalidateCache(); }
 		}
 
+		[Description("Where BackColor2 peaks along a linear gradient, from 0 to 1."), DefaultValue(1f), NotifyParentProperty(true), Category("Appearance")]
+		public float GradientFocus
+		{
+			get { return _gradientFocus; }
+			set { _gradientFocus = value; InvalidateCache(); }
+		}
+		private float _gradientFocus = 1f;
+
 		[Category("Appearance"), DefaultValue(GradientStyle.Linear), NotifyParentProperty(true), Description("Style of gradient to use.")]
 		public GradientStyle GradientStyle
 		{
@@ -371,6 +379,7 @@ namespace Elrora.Shared
 						// Allow our gradients to be infinitely large (technically,
 						// as big as we can make the LinearGradientBrush).
 						lgb.WrapMode = WrapMode.TileFlipXY;
+						lgb.SetBlendTriangularShape(_gradientFocus);
 
 						// Render the gradient.					
 						g.FillRectangle(lgb, r);

@@ -81,6 +81,7 @@ namespace Infragistics.Win.UltraWinProgressBar
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance FillAppearance { get; set; } = new Appearance();
         public DefaultableBoolean UseOsThemes { get; set; }
+        public bool UseAppStyling { get; set; }
         public void IncrementValue(int amount) { Value = Math.Max(Minimum, Math.Min(Maximum, Value + amount)); }
         public UIElementBorderStyle BorderStyle { get; set; }
         public string Text2 { get; set; }
